@@ -914,7 +914,7 @@ namespace ScreenManagement
                 // once, even though the end state is tested every frame.
                 if (!scoreAdded)
                 {
-                    scoreBoardManager.AddScore((int)GameID.Calculation, input.playerOneController.PlayerIndex, score);
+                    scoreBoardManager.AddScore((int)ScoreBoard.Calculation, input.playerOneController.PlayerIndex, score);
                     scoreAdded = true;
                     win.Play();
                 }
@@ -923,7 +923,7 @@ namespace ScreenManagement
             {
                 if (!scoreAdded)
                 {
-                    scoreBoardManager.AddScore((int)GameID.Calculation, input.playerOneController.PlayerIndex, score);
+                    scoreBoardManager.AddScore((int)ScoreBoard.Calculation, input.playerOneController.PlayerIndex, score);
                     scoreAdded = true;
                     fail.Play();
                 }

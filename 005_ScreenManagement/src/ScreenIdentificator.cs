@@ -11,8 +11,8 @@ namespace ScreenManagement
     {
         Demon,
         SuperDemon,
-        Calculation,
         OneFoundation,
+        Calculation,
     }
     /// <summary>
     /// Members are implicitly numbered too; add new screens at the end.

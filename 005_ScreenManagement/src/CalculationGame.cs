@@ -64,8 +64,8 @@ namespace ScreenManagement
             cardHeight = 200;
             cardWidth = 150;
 
-            // The first deck is used only to find the starting ace, two, three and four. The game
-            // then plays from a fresh deck with those positions removed.
+            // The first ace, two, three and four found in the deck start the foundations and leave
+            // the deck, which the game then plays from.
             calculationDeck = new Deck(contentManager);
 
             // Initialize card lists and distribute starting 4 cards
@@ -82,11 +82,10 @@ namespace ScreenManagement
             pileLists[1].Add(calculationDeck.Cards[indexOfTwo]);
             pileLists[2].Add(calculationDeck.Cards[indexOfThree]);
             pileLists[3].Add(calculationDeck.Cards[indexOfFour]);
-            calculationDeck = new Deck(contentManager);
-            calculationDeck.Cards.RemoveAt(indexOfAce);
-            calculationDeck.Cards.RemoveAt(indexOfTwo);
-            calculationDeck.Cards.RemoveAt(indexOfThree);
-            calculationDeck.Cards.RemoveAt(indexOfFour);
+            calculationDeck.Cards.Remove(pileLists[0][0]);
+            calculationDeck.Cards.Remove(pileLists[1][0]);
+            calculationDeck.Cards.Remove(pileLists[2][0]);
+            calculationDeck.Cards.Remove(pileLists[3][0]);
 
             // Calculate and store playing field rectangles
             int horizontalCenter = 1280/2;
@@ -952,9 +951,9 @@ namespace ScreenManagement
             }
             else if (listToMoveTo == 1)
             {
-                // The twos pile wraps past the top of the count: with 12 on top, (12 + 2) % 13 is
-                // 1, so an ace follows.
-                if (cardToMove.Value == (cardInDiscardPile.Value + 2) % 13)
+                // The twos pile wraps past the top of the count: with 12 on top, (12 + 1) % 13 + 1
+                // is 1, so an ace follows, and with 11 on top a king follows.
+                if (cardToMove.Value == (cardInDiscardPile.Value + 1) % 13 + 1)
                 {
                     if (!justToCheck)
                         validMove.Play();
@@ -963,9 +962,9 @@ namespace ScreenManagement
             }
             else if (listToMoveTo == 2)
             {
-                // The threes pile steps by three with the same wrap: with 11 on top, (11 + 3) % 13
-                // is 1.
-                if (cardToMove.Value == (cardInDiscardPile.Value + 3) % 13)
+                // The threes pile steps by three with the same wrap: with 11 on top, (11 + 2) % 13
+                // + 1 is 1.
+                if (cardToMove.Value == (cardInDiscardPile.Value + 2) % 13 + 1)
                 {
                     if (!justToCheck)
                         validMove.Play();
@@ -974,8 +973,8 @@ namespace ScreenManagement
             }
             else if (listToMoveTo == 3)
             {
-                // The fours pile steps by four: with 10 on top, (10 + 4) % 13 is 1.
-                if (cardToMove.Value == (cardInDiscardPile.Value + 4) % 13)
+                // The fours pile steps by four: with 10 on top, (10 + 3) % 13 + 1 is 1.
+                if (cardToMove.Value == (cardInDiscardPile.Value + 3) % 13 + 1)
                 {
                     if (!justToCheck)
                         validMove.Play();

@@ -26,7 +26,7 @@ namespace ScoreBoardManagement
             // by its index in this array.
             Scoreboards = new List<ScoreBoardEntry>[numberOfBoards];
 
-            for (int i = 1; i < Scoreboards.Length; i++)
+            for (int i = 0; i < Scoreboards.Length; i++)
                 Scoreboards[i] = new List<ScoreBoardEntry>();
 
             this.ConnectionManager = new ConnectionManager(inputManager, this);

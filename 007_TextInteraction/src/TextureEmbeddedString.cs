@@ -475,16 +475,16 @@ namespace TextInteraction
                         string[] lineBreak = words[i].Split(new char[] { '\n' });
                         for (int x = 0; x < lineBreak.Length; x++)
                         {
-                            if (lineBreak[x] == "")
+                            // Every '\n' in the word starts a new line at width zero, so an
+                            // empty piece between two of them stands for a blank line.
+                            if (x > 0)
                             {
-                                // An empty piece between two '\n' stands for a blank line. Two
-                                // breaks are appended and the pieces after it start at width zero.
-                                line.Append("\n\n");
-                                currentLine += 1;
+                                line.Append("\n");
                                 currentLine += 1;
                                 lineWidth = 0f;
-                                continue;
                             }
+                            if (lineBreak[x] == "")
+                                continue;
                             size = SpriteFont.MeasureString(lineBreak[x]);
                             // The comparison is strict, so a word that would end exactly at
                             // maxLineWidth is moved to the next line.

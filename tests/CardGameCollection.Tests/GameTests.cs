@@ -84,6 +84,7 @@ namespace CardGameCollection.Tests
 
                 console.Press(Buttons.A);
                 game = console.Screens.OneFoundationGame;
+                Session.Set(game, "foundationCard", C(5, Suit.Spades));
                 Session.Get<Deck>(game, "oneFoundationDeck").Cards.Clear();
                 Session.Set(game, "pileLists", new[] { Pile(C(13, Suit.Hearts)), Pile(), Pile(), Pile(), Pile(), Pile(), Pile() });
                 console.Frame();

@@ -8,6 +8,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using CardGameCollection;
 using InputManagement;
+using MenuManagement;
 using ScreenManagement;
 using ScoreBoardManagement;
 using StorageManagement;
@@ -83,25 +84,30 @@ namespace CardGameCollection.Tests
             Thread.Sleep(600);
             Press(Buttons.A);
             Frames(4);
-            WaitForMenu();
+            WaitForMenu(Screens.MainMenu);
+            Assert.True(Storage.IsLoaded);
             return this;
         }
 
-        public void WaitForMenu()
+        /// <summary>
+        /// Runs frames until the menu of a Menu or PauseMenu has slid in and takes input.
+        /// </summary>
+        public PlainTextMenu WaitForMenu(object screen)
         {
-            MenuManagement.PlainTextMenu menu = Get<MenuManagement.PlainTextMenu>(Screens.MainMenu, "menu");
+            PlainTextMenu menu = Get<PlainTextMenu>(screen, "menu");
             for (int i = 0; i < 400 && !menu.MenuItems[0][0].IsSelectable; i++)
                 Frame();
             Assert.True(menu.MenuItems[0][0].IsSelectable);
-            Assert.True(Storage.IsLoaded);
+            return menu;
         }
 
         /// <summary>
-        /// Moves down the main menu to an item and presses A on it.
+        /// Moves down a menu to an item and presses A on it.
         /// </summary>
-        public void Choose(int item)
+        public void Choose(int item, object screen = null)
         {
-            for (int i = 0; i < item; i++)
+            PlainTextMenu menu = WaitForMenu(screen ?? Screens.MainMenu);
+            for (int i = 0; i < 20 && menu.CurrentSelected != item; i++)
                 Press(Buttons.DPadDown);
             Press(Buttons.A);
         }

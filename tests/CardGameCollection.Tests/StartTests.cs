@@ -29,7 +29,6 @@ namespace CardGameCollection.Tests
                 Assert.Equal(Environment.UserName, console.Input.playerOneController.Profile.Gamertag);
                 Assert.NotNull(Gamer.SignedInGamers[console.Input.playerOneController.PlayerIndex]);
 
-                console.WaitForMenu();
                 console.Choose(7);
                 Assert.Equal(ScreenCollection.Credits, console.Top);
             }

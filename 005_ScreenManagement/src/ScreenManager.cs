@@ -334,6 +334,7 @@ namespace ScreenManagement
 
             activeScreens.RemoveRange(1, activeScreens.Count - 1);
             activeScreens.Add(ScreenCollection.MainMenu);
+            currentGame = ScreenCollection.MainMenu;
         }
 
         public void NewSuperDemonGame()

@@ -264,6 +264,14 @@ namespace CardGameCollection.Tests
                 Assert.False(console.Screens.DrawControllerDisconnect);
                 Assert.True(console.Input.playerOneController.IsConnected);
                 Assert.Equal(ScreenCollection.Options, console.Top);
+
+                // Back on the menu, no game is running, so only the overlay shows.
+                console.Choose(3, console.Screens.OptionsMenu);
+                console.Press(Buttons.A);
+                console.Pad.Plug(false);
+                console.Frames(3);
+                Assert.True(console.Screens.DrawControllerDisconnect);
+                Assert.Equal(mainMenu, console.Screens.activeScreens);
             }
         }
 

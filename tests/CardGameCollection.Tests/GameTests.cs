@@ -36,6 +36,19 @@ namespace CardGameCollection.Tests
                 Assert.True(console.Storage.playerOneAwardments.Awardments[awardment].IsAchieved);
         }
 
+        /// <summary>
+        /// In trial mode the item opens the trial pop-up; once bought, it opens the game.
+        /// </summary>
+        static void OpenPastTheTrial(Session console, int item)
+        {
+            Guide.IsTrialMode = true;
+            console.Choose(item);
+            Assert.Equal(ScreenCollection.TrialError, console.Top);
+            console.Press(Buttons.B);
+            Guide.IsTrialMode = false;
+            console.Press(Buttons.A);
+        }
+
         [Fact]
         public void DemonIsWonAndAPlaysAgain()
         {
@@ -99,13 +112,7 @@ namespace CardGameCollection.Tests
         {
             using (Session console = new Session().ToMenu())
             {
-                Guide.IsTrialMode = true;
-                console.Choose(0);
-                Assert.Equal(ScreenCollection.TrialError, console.Top);
-                console.Press(Buttons.B);
-
-                Guide.IsTrialMode = false;
-                console.Press(Buttons.A);
+                OpenPastTheTrial(console, 0);
                 Assert.Equal(ScreenCollection.SuperDemon, console.Top);
                 SuperDemonGame game = console.Screens.SuperDemonGame;
                 Session.Set(game, "pileLists", new[] { Pile(C(1, Suit.Spades)), Pile(C(1, Suit.Hearts)), Pile(C(1, Suit.Diamonds)),
@@ -131,13 +138,7 @@ namespace CardGameCollection.Tests
         {
             using (Session console = new Session().ToMenu())
             {
-                Guide.IsTrialMode = true;
-                console.Choose(2);
-                Assert.Equal(ScreenCollection.TrialError, console.Top);
-                console.Press(Buttons.B);
-
-                Guide.IsTrialMode = false;
-                console.Press(Buttons.A);
+                OpenPastTheTrial(console, 2);
                 Assert.Equal(ScreenCollection.Calculation, console.Top);
                 CalculationGame game = console.Screens.CalculationGame;
                 List<Card> ones = Pile(Enumerable.Range(1, 12).Select(value => C(value, Suit.Hearts)).ToArray());

@@ -865,7 +865,7 @@ namespace ScreenManagement
 
             // Each threshold sets its award at most once, because IsAchieved is stored in the
             // player's award data. Several awards crossed in one frame are queued in order.
-            if (score >= 320)
+            if (score >= 240)
             {
                 if (!storageManager.playerOneAwardments.Awardments[10].IsAchieved)
                 {

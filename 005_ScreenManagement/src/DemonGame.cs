@@ -1283,17 +1283,14 @@ namespace ScreenManagement
                     awardMessageCallTime.Add((int)gameTime.TotalGameTime.TotalSeconds);
                 }
 
-            // Endgame runs once per frame after GameWon becomes true. The score is recorded and
-            // the win sound plays once, guarded by scoreAdded. After that, at most one tableau top
-            // card moves to a foundation per frame. Victory is shown only on the first frame where
-            // no move is possible. Because AddScore runs on the first winning frame, the recorded
-            // score does not include the +20 points earned by the automatic moves, while
-            // ShowVictory receives the final score.
+            // Endgame runs once per frame after GameWon becomes true. The win sound plays once,
+            // guarded by scoreAdded. After that, at most one tableau top card moves to a
+            // foundation per frame. Victory is shown and the final score, with the +20 points of
+            // the automatic moves, is recorded only on the first frame where no move is possible.
             if (GameWon())
             {
                 if (!scoreAdded)
                 {
-                    scoreBoardManager.AddScore(0, input.playerOneController.PlayerIndex, score);
                     scoreAdded = true;
                     win.Play();
                 }
@@ -1448,6 +1445,7 @@ namespace ScreenManagement
                 // stops the help text from flickering once the timer is stopped.
                 if (!moveMade)
                 {
+                    scoreBoardManager.AddScore(0, input.playerOneController.PlayerIndex, score);
                     parentScreenManager.ShowVictory(ScreenCollection.Demon, score);
                     gameOver = true;
                     gameTimer.Stop();

@@ -51,7 +51,6 @@ namespace ScreenManagement
         /// </summary>
         private int deductions;
         private bool gameOver;
-        private bool scoreAdded;
         private SpriteBatch spriteBatch;
         private Color semiTransparentWhite = Color.White * 0.5f;
         private Stopwatch gameTimer;
@@ -164,7 +163,6 @@ namespace ScreenManagement
             score = 600;
             deductions = 0;
             gameOver = false;
-            scoreAdded = false;
 
             outlineGreen = contentManager.Load<Texture2D>("ThreeFourOutlineGreen");
             outlineBlue = contentManager.Load<Texture2D>("ThreeFourOutlineBlue");
@@ -257,6 +255,7 @@ namespace ScreenManagement
                     // Final score. For example, 95 seconds, 3 penalty points and 2 groups left
                     // gives 600 - 95 - 3 + 160 = 662.
                     score = 600 - (int)gameTimer.Elapsed.TotalSeconds - deductions + bonus;
+                    scoreBoardManager.AddScore(1, input.playerOneController.PlayerIndex, score);
                     StringPositionColor bonuseText = new StringPositionColor("+" + bonus, baseScoreStringPosition, Color.LawnGreen, scoreFont);
                     bonuseText.CenterH(1280);
                     floatingScores.Add(bonuseText);
@@ -511,16 +510,6 @@ namespace ScreenManagement
                     storageManager.playerOneAwardments.Awardments[1].IsAchieved = true;
                     lastAward.Add(storageManager.playerOneAwardments.Awardments[1]);
                     awardMessageCallTime.Add((int)gameTime.TotalGameTime.TotalSeconds);
-                }
-            }
-
-            // The win is posted to the score board a single time, guarded by scoreAdded.
-            if (GameWon())
-            {
-                if (!scoreAdded)
-                {
-                    scoreBoardManager.AddScore(1, input.playerOneController.PlayerIndex, score);
-                    scoreAdded = true;
                 }
             }
         }

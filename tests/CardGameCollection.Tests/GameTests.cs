@@ -6,6 +6,7 @@ using Microsoft.Xna.Framework.Input;
 using Cards;
 using ScreenManagement;
 using ScoreBoardManagement;
+using TextInteraction;
 using Xunit;
 
 namespace CardGameCollection.Tests
@@ -32,6 +33,9 @@ namespace CardGameCollection.Tests
             for (int i = 0; i < console.ScoreBoards.Scoreboards.Length; i++)
                 Assert.Equal(i == board ? 1 : 0, console.ScoreBoards.Scoreboards[i].Count);
             Assert.Equal(Environment.UserName, console.ScoreBoards.Scoreboards[board][0].GamerTag);
+            // The board holds the final score that the victory message shows.
+            string message = Session.Get<TextureEmbeddedString>(console.Screens.VictoryMessage, "message").Text;
+            Assert.Equal("With A Score of : " + console.ScoreBoards.Scoreboards[board][0].Score, message.Split('\n')[0].Trim());
             foreach (int awardment in awardments)
                 Assert.True(console.Storage.playerOneAwardments.Awardments[awardment].IsAchieved);
         }
@@ -68,7 +72,7 @@ namespace CardGameCollection.Tests
                 console.Press(Buttons.B, Buttons.DPadUp);
 
                 AssertWon(console, 0, 0, 4, 5, 6);
-                Assert.Equal(40, console.ScoreBoards.Scoreboards[0][0].Score);
+                Assert.Equal(60, console.ScoreBoards.Scoreboards[0][0].Score);
                 console.Press(Buttons.A);
                 Assert.Equal(ScreenCollection.Demon, console.Top);
                 Assert.NotSame(demon, console.Screens.DemonGame);

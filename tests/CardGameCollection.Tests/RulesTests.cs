@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Cards;
 using ScreenManagement;
+using StorageManagement;
 using Xunit;
 using static CardGameCollection.Tests.GameTests;
 
@@ -174,21 +175,26 @@ namespace CardGameCollection.Tests
                 List<Card>[] piles = { Pile(C(1, Suit.Clubs)), Pile(C(11, Suit.Clubs)), Pile(C(10, Suit.Clubs)), Pile(C(9, Suit.Clubs)),
                     Pile(C(13, Suit.Hearts)), Pile(C(13, Suit.Spades), C(1, Suit.Hearts)), Pile(C(13, Suit.Diamonds)), Pile(C(5, Suit.Hearts)) };
                 Session.Set(game, "pileLists", piles);
+                // Nine cards played already, at 20 each: Good Start comes with the twelfth.
+                Session.Set(game, "score", 180);
+                Awardment goodStart = console.Storage.playerOneAwardments.Awardments[10];
 
                 // A button alone picks a waste pile; the next one plays its front card to a foundation.
                 console.Press(Buttons.A);
                 console.Press(Buttons.X);
                 console.Press(Buttons.X);
                 console.Press(Buttons.Y);
+                Assert.False(goodStart.IsAchieved);
                 console.Press(Buttons.Y);
                 console.Press(Buttons.B);
+                Assert.True(goodStart.IsAchieved);
                 Assert.Equal("1Clubs|11Clubs,13Hearts|10Clubs,13Spades|9Clubs,13Diamonds||1Hearts||5Hearts", Layout(piles));
-                Assert.Equal(60, Session.Get<int>(game, "score"));
+                Assert.Equal(240, Session.Get<int>(game, "score"));
 
                 console.Press(Buttons.B);
                 console.Press(Buttons.A);
                 Assert.Equal("1Clubs|11Clubs,13Hearts|10Clubs,13Spades|9Clubs,13Diamonds||1Hearts||5Hearts", Layout(piles));
-                Assert.Equal(60, Session.Get<int>(game, "score"));
+                Assert.Equal(240, Session.Get<int>(game, "score"));
 
                 // Down held deals the stock's top card to the front of a waste pile.
                 List<Card> stock = Session.Get<Deck>(game, "calculationDeck").Cards;

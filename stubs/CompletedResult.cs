@@ -1,5 +1,6 @@
-// Stand-in shared by the GamerServices, Storage and Net stand-ins in this folder: every Begin call
-// there finishes at once, and this result carries what the matching End call returns.
+// Stand-in shared by the GamerServices, Storage and Net stand-ins in this folder: a Begin call
+// there that finishes at once hands back this result, which carries what the matching End call
+// returns. (NetworkSession.BeginFind waits for answers, on a task of its own.)
 using System;
 using System.Threading;
 

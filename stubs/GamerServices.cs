@@ -1,8 +1,8 @@
 // Stand-in for Microsoft.Xna.Framework.GamerServices (Xbox sign-in, Guide and marketplace), which
-// MonoGame lacks. Profiles are local only: Guide.ShowSignIn signs the OS user in on every empty
-// controller slot, never to Live and never as a guest. The title is always unpaid (trial) unless a
-// test sets IsTrialMode itself, and the marketplace sells nothing. Message boxes go to the console
-// and answer as if OK were pressed.
+// MonoGame lacks. Guide.ShowSignIn signs the OS user in on every empty controller slot, signed in
+// to Live (so the scores earned here are shared) and never as a guest. The title is always unpaid
+// (trial) unless a test or a try sets IsTrialMode itself, and the marketplace sells nothing.
+// Message boxes go to the console and answer as if OK were pressed.
 using System;
 using System.Collections.Generic;
 
@@ -71,7 +71,7 @@ namespace Microsoft.Xna.Framework.GamerServices
     public class SignedInGamer : Gamer
     {
         public readonly PlayerIndex PlayerIndex;
-        public bool IsSignedInToLive = false;
+        public bool IsSignedInToLive = true;
         public bool IsGuest = false;
         public GamerPrivileges Privileges = new GamerPrivileges();
 
@@ -83,7 +83,7 @@ namespace Microsoft.Xna.Framework.GamerServices
     }
 
     /// <summary>
-    /// A local profile may play System Link sessions and trade content, but buys nothing.
+    /// A profile may play System Link sessions and trade content, but buys nothing.
     /// </summary>
     public class GamerPrivileges
     {

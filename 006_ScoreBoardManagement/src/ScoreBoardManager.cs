@@ -218,6 +218,9 @@ namespace ScoreBoardManagement
                     AddScore(scoreBoardIndex, gamerTag, gotScore, false, true, false);
                 }
             }
+            // Every frame sends every shared entry again, and received entries are sent on, so
+            // the copies are folded together here or the boards and the traffic grow each frame.
+            SortScores();
         }
         #endregion
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
@@ -94,7 +95,7 @@ namespace CardGameCollection.Tests
                 console.Choose(4);
                 ScoreBoardScreen screen = console.Screens.ScoreBoardScreen;
                 Assert.Equal(new[] { "1 : Zed : 700", "2 : " + Environment.UserName + " : 500", "3 : Amy : 100" }, Lines(screen, "localDemonScores"));
-                Assert.Equal(new[] { "1 : Remote : 900" }, Lines(screen, "demonScores"));
+                Assert.Equal(new[] { "1 : Remote : 900", "2 : " + Environment.UserName + " : 500" }, Lines(screen, "demonScores"));
 
                 console.Press(Buttons.X);
                 Assert.True(Session.Get<bool>(screen, "local"));
@@ -212,7 +213,7 @@ namespace CardGameCollection.Tests
                 bool[] achieved = console.Storage.playerOneAwardments.Awardments.Select(awardment => awardment.IsAchieved).ToArray();
                 Assert.Equal(Enumerable.Range(0, 16).Select(i => i == 5), achieved);
                 ScoreBoardEntry mine = console.ScoreBoards.Scoreboards[2].Single();
-                Assert.Equal((Environment.UserName, 250, true, true, true), (mine.GamerTag, mine.Score, mine.LocalProfile, mine.SharingEnabled, mine.DisplayInLocal));
+                Assert.Equal((Environment.UserName, 250, false, true, true), (mine.GamerTag, mine.Score, mine.LocalProfile, mine.SharingEnabled, mine.DisplayInLocal));
                 ScoreBoardEntry remote = console.ScoreBoards.Scoreboards[3].Single();
                 Assert.Equal(("Remote", 900, false, true, false), (remote.GamerTag, remote.Score, remote.LocalProfile, remote.SharingEnabled, remote.DisplayInLocal));
                 Assert.Empty(console.ScoreBoards.Scoreboards[0]);
@@ -278,32 +279,47 @@ namespace CardGameCollection.Tests
         [Fact]
         public void SharedScoresReachTheOtherConsolesGlobalList()
         {
+            Guide.IsTrialMode = true;
             using (Session console = new Session().ToMenu())
             {
                 Guide.IsTrialMode = false;
                 InputManager otherInput = new InputManager();
                 otherInput.playerOneController = new InputManagement.GamePadButtons(PlayerIndex.Two);
                 ScoreBoardManager other = new ScoreBoardManager(otherInput, 4);
-                other.AddScore(0, "Faraway", 800, false, true, true);
+                other.AddScore(0, PlayerIndex.Two, 800);
                 other.AddScore(0, "Homebody", 600, true, true, true);
                 try
                 {
-                    for (int i = 0; i < 3; i++)
+                    // The other console hosts on the System Link port; this one then finds it there.
+                    for (int i = 0; i < 100 && other.ConnectionManager.CurrentNetworkSession == null; i++)
+                    {
+                        other.ConnectionManager.Update();
+                        Thread.Sleep(10);
+                    }
+                    for (int i = 0; i < 200 && console.ScoreBoards.Scoreboards[0].Count == 0; i++)
+                    {
+                        other.ConnectionManager.Update();
+                        console.Frame();
+                        Thread.Sleep(10);
+                    }
+                    Assert.Single(console.ScoreBoards.ConnectionManager.CurrentNetworkSession.RemoteGamers);
+                    // The score comes again every frame, and goes back and forth, yet stays one entry.
+                    for (int i = 0; i < 10; i++)
                     {
                         other.ConnectionManager.Update();
                         console.Frame();
                     }
-                    Assert.Single(console.ScoreBoards.ConnectionManager.CurrentNetworkSession.RemoteGamers);
+                    Assert.Single(console.ScoreBoards.Scoreboards[0]);
                 }
                 finally
                 {
                     other.ConnectionManager.CurrentNetworkSession?.Dispose();
                 }
 
-                Assert.Contains(console.ScoreBoards.Scoreboards[0], entry => entry.GamerTag == "Faraway" && entry.Score == 800);
+                Assert.Contains(console.ScoreBoards.Scoreboards[0], entry => entry.GamerTag == Environment.UserName && entry.Score == 800);
                 Assert.DoesNotContain(console.ScoreBoards.Scoreboards[0], entry => entry.GamerTag == "Homebody");
                 console.Choose(4);
-                Assert.Equal(new[] { "1 : Faraway : 800" }, Lines(console.Screens.ScoreBoardScreen, "demonScores"));
+                Assert.Equal(new[] { "1 : " + Environment.UserName + " : 800" }, Lines(console.Screens.ScoreBoardScreen, "demonScores"));
             }
         }
 

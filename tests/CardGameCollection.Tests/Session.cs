@@ -114,7 +114,12 @@ namespace CardGameCollection.Tests
 
         public void Dispose()
         {
-            ScoreBoards.ConnectionManager.CurrentNetworkSession?.Dispose();
+            // A System Link search still under way would host a session that no console updates,
+            // on the port where the next test's consoles meet.
+            ConnectionManager link = ScoreBoards.ConnectionManager;
+            for (int i = 0; i < 100 && link.CurrentNetworkSession == null && Get<bool>(link, "isFinding"); i++)
+                Thread.Sleep(10);
+            link.CurrentNetworkSession?.Dispose();
             Pad.Plug(false);
             Game.Dispose();
         }

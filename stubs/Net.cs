@@ -1,7 +1,8 @@
 // Stand-in for Microsoft.Xna.Framework.Net (System Link sessions), which MonoGame lacks. Sessions
 // travel as UDP datagrams on the local network, this machine included, so consoles in separate
 // programs meet, and so do two sessions in one program. Whatever session type is asked for, it is
-// System Link. The host of a session listens on the System Link port: 3074, or the value of the
+// System Link, and a search finds only the sessions created with the type it asks for. The host of
+// a session listens on the System Link port: 3074, or the value of the
 // SYSTEM_LINK_PORT environment variable. BeginFind asks on that port at the broadcast address and
 // at this machine, and completes on a worker thread with the hosts that answered within a quarter
 // of a second. A joining console takes a free port, and the host tells every member where the
@@ -117,6 +118,7 @@ namespace Microsoft.Xna.Framework.Net
         /// </summary>
         List<Peer> others = new List<Peer>();
         List<LocalNetworkGamer> localGamers = new List<LocalNetworkGamer>();
+        NetworkSessionType type;
 
         NetworkSession(int localPort, IEnumerable<SignedInGamer> gamers)
         {
@@ -153,7 +155,9 @@ namespace Microsoft.Xna.Framework.Net
         public static IAsyncResult BeginCreate(NetworkSessionType sessionType, IEnumerable<SignedInGamer> localGamers,
             int maxGamers, int privateGamerSlots, NetworkSessionProperties sessionProperties, AsyncCallback callback, object asyncState)
         {
-            return new CompletedResult(new NetworkSession(port, localGamers), callback, asyncState);
+            NetworkSession session = new NetworkSession(port, localGamers);
+            session.type = sessionType;
+            return new CompletedResult(session, callback, asyncState);
         }
 
         public static NetworkSession EndCreate(IAsyncResult result)
@@ -164,7 +168,7 @@ namespace Microsoft.Xna.Framework.Net
         public static IAsyncResult BeginFind(NetworkSessionType sessionType, IEnumerable<SignedInGamer> localGamers,
             NetworkSessionProperties searchProperties, AsyncCallback callback, object asyncState)
         {
-            Task<AvailableNetworkSessionCollection> find = Task.Factory.StartNew(state => Find(localGamers), asyncState);
+            Task<AvailableNetworkSessionCollection> find = Task.Factory.StartNew(state => Find(sessionType, localGamers), asyncState);
             if (callback != null)
                 find.ContinueWith(done => callback(done));
             return find;
@@ -193,13 +197,13 @@ namespace Microsoft.Xna.Framework.Net
         /// Asks every host on the port and keeps one answer a session, the network address before
         /// this machine's loopback one, so that consoles elsewhere can reach what the host hands on.
         /// </summary>
-        static AvailableNetworkSessionCollection Find(IEnumerable<SignedInGamer> localGamers)
+        static AvailableNetworkSessionCollection Find(NetworkSessionType sessionType, IEnumerable<SignedInGamer> localGamers)
         {
             Dictionary<long, Peer> hosts = new Dictionary<long, Peer>();
             using (UdpClient asker = new UdpClient(0))
             {
                 asker.EnableBroadcast = true;
-                byte[] find = Pack(Message.Find, 0, writer => { });
+                byte[] find = Pack(Message.Find, 0, writer => writer.Write((byte)sessionType));
                 foreach (IPAddress address in new[] { IPAddress.Broadcast, IPAddress.Loopback })
                 {
                     try
@@ -273,7 +277,7 @@ namespace Microsoft.Xna.Framework.Net
                 BinaryReader reader = new BinaryReader(new MemoryStream(socket.Receive(ref from)));
                 Message message = (Message)reader.ReadByte();
                 long senderId = reader.ReadInt64();
-                if (message == Message.Find && host == null)
+                if (message == Message.Find && host == null && (NetworkSessionType)reader.ReadByte() == type)
                 {
                     byte[] here = Pack(Message.Here, self.Id, writer => self.Write(writer));
                     socket.Send(here, here.Length, from);

@@ -66,8 +66,8 @@ namespace Cards
             // compared. Otherwise an ace counts as 1 and is lower than every other card.
             if (aceIsHigh)
             {
-                // When comparedWith is an ace, this card counts as lower whatever its own value.
-                if (comparedWith.Value == 1)
+                // When comparedWith is an ace, this card counts as lower unless it is an ace too.
+                if (comparedWith.Value == 1 && this.Value != 1)
                     return true;
                 else if (this.Value == 1)
                     return false;

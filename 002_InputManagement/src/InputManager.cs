@@ -61,10 +61,16 @@ namespace InputManagement
         public void GetActiveController()
         {
             // Ports are scanned One to Four, and the first empty slot takes any port pressing A or
-            // Start. A port already assigned to a filled slot is not skipped, so the same pad can
-            // take the next empty slot on a later call.
+            // Start. A port already assigned to a filled slot is skipped, so one pad takes one
+            // slot however long it is held.
             for (PlayerIndex playerIndex = 0; playerIndex <= PlayerIndex.Four; playerIndex++)
             {
+                if ((playerOneController != null && playerOneController.PlayerIndex == playerIndex)
+                    || (playerTwoController != null && playerTwoController.PlayerIndex == playerIndex)
+                    || (playerThreeController != null && playerThreeController.PlayerIndex == playerIndex)
+                    || (playerFourController != null && playerFourController.PlayerIndex == playerIndex))
+                    continue;
+
                 // Get the GamePadState for a player
                 GamePadState gamePadState = GamePad.GetState(playerIndex);
 
@@ -243,8 +249,8 @@ namespace InputManagement
     } // End of InputManager class
 
     /// <summary>
-    /// Stores the GameTime object itself, and UpdateSequence reads its TotalGameTime when ageing
-    /// entries.
+    /// Stores a copy of the GameTime at the press, and UpdateSequence reads its TotalGameTime when
+    /// ageing entries.
     /// </summary>
     public struct Sequence
     {
@@ -264,9 +270,10 @@ namespace InputManagement
         /// <param name="gameTime">The time in milliseconds when the button was pressed</param>
         public Sequence(Buttons button, GameTime gameTime)
         {
-            // The button and the GameTime reference are stored as given.
+            // The framework hands the same GameTime to every frame and changes it in place, so
+            // the time of the press is copied.
             this.Button = button;
-            this.TimeOfButtonPress = gameTime;
+            this.TimeOfButtonPress = new GameTime(gameTime.TotalGameTime, gameTime.ElapsedGameTime);
         }
     } // End of Sequence struct
 
@@ -1065,7 +1072,7 @@ namespace InputManagement
                     // If there is too much time that has pasted since the last button, remove it and reset sequence
                     if (gameTime.TotalGameTime.TotalMilliseconds - this.Sequence[i].TimeOfButtonPress.TotalGameTime.TotalMilliseconds
                           >= timeToKeepInSequence * i + timeToKeepInSequence) // plus an extra timeToKeepInSequence on the end for more time
-                        this.Sequence.RemoveAt(i);
+                        this.Sequence.RemoveAt(i--);
                 }
             }
 

@@ -107,8 +107,8 @@ namespace MenuManagement {
                 menuHeight = itemHeight * items.Length;
             UsingEntryAnimation = true;
             entryAnimationComplete = false;
-            // Only the first page is offset and pushed off-screen here. Later pages keep their
-            // centred positions because only page 0 is shown while the entry animation runs.
+            // Every page is offset, but only the first is pushed off-screen here, because only
+            // page 0 is shown while the entry animation runs.
             if (totalPages > 1) {
                 for (int i = 0; i < ItemsPerPage; i++) {
                     // Rows are stacked downward from half the menu height above centre. For
@@ -124,6 +124,9 @@ namespace MenuManagement {
                             MenuItems[0][i].Text.Position.X = 1280 + 300;
                     }
                 }
+                for (int i = 1; i < totalPages; i++)
+                    for (int j = 0; j < MenuItems[i].Length; j++)
+                        MenuItems[i][j].Text.Move(new Vector2(0, -menuHeight / 2 + j * itemHeight));
             } else {
                 for (int i = 0; i < MenuItems[0].Length; i++) {
                     MenuItems[0][i].Text.Move(new Vector2(0, -menuHeight / 2 + i * itemHeight));
@@ -175,6 +178,7 @@ namespace MenuManagement {
                     }
                 }
             }
+            UnselectedColor = items[0].Color;
             SelectedColor = selectedColor;
             int itemHeight = (int)MenuItems[0][0].Text.Measure(5).Y;
             int menuHeight;
@@ -229,16 +233,17 @@ namespace MenuManagement {
             for (int i = 0; i < totalPages; i++) {
                 if (i == totalPages - 1) {
                     for (int j = 0; j < items.Length - i * ItemsPerPage; j++) {
-                        MenuItems[i][j] = new PlainTextMenuItem(items[i * ItemsPerPage + j], false);
+                        MenuItems[i][j] = new PlainTextMenuItem(items[i * ItemsPerPage + j], !usingEntryAnimation);
                         MenuItems[i][j].Text.Center(1280, 720);
                     }
                 } else {
                     for (int j = 0; j < ItemsPerPage; j++) {
-                        MenuItems[i][j] = new PlainTextMenuItem(items[i * ItemsPerPage + j], false);
+                        MenuItems[i][j] = new PlainTextMenuItem(items[i * ItemsPerPage + j], !usingEntryAnimation);
                         MenuItems[i][j].Text.Center(1280, 720);
                     }
                 }
             }
+            UnselectedColor = items[0].Color;
             SelectedColor = selectedColor;
             int itemHeight = (int)MenuItems[0][0].Text.Measure(5).Y;
             int menuHeight;
@@ -247,9 +252,9 @@ namespace MenuManagement {
             else
                 menuHeight = itemHeight * items.Length;
             // With animation off, no entry is ever moved off-screen. Draw then skips the slide,
-            // but nothing here sets IsSelectable.
+            // so the entries are selectable from the start.
             UsingEntryAnimation = usingEntryAnimation;
-            entryAnimationComplete = false;
+            entryAnimationComplete = !usingEntryAnimation;
             if (totalPages > 1) {
                 for (int i = 0; i < totalPages; i++) {
                     for (int j = 0; j < MenuItems[i].Length; j++) {

@@ -53,8 +53,8 @@ namespace StorageManagement
         {
             try
             {
-                // Only the first call starts a load; isLoading is never reset, so later calls do
-                // nothing.
+                // Only the first call starts a load; isLoading is reset only when the load cannot
+                // start, so later calls do nothing.
                 if (!isLoading)
                 {
                     isLoading = true;
@@ -100,14 +100,14 @@ namespace StorageManagement
                         }), null);
                 }
             }
-            catch { }
+            catch { isLoading = false; }
         }
 
         public void SaveAwardmentFile()
         {
             try
             {
-                // isSaving is never cleared, so only the first call per instance writes the file.
+                // isSaving is cleared once the file is written, so a later call writes it again.
                 if (!isSaving)
                 {
                     isSaving = true;
@@ -115,28 +115,36 @@ namespace StorageManagement
                         "4in1CardGameCollection",
                         new AsyncCallback(cAsyncResult =>
                         {
-                            container = parentStrorageManager.StorageDevice.EndOpenContainer(cAsyncResult);
-
-                            // Open the file, creating it if necessary
-                            Stream stream = container.OpenFile(GamerTag, FileMode.Create, FileAccess.Write);
-
-                            using (StreamWriter write = new StreamWriter(stream))
+                            try
                             {
-                                for (int i = 0; i < Awardments.Length; i++)
-                                {
-                                    // Writes bool.ToString(), giving "True" or "False", which
-                                    // bool.Parse reads back on load.
-                                    write.WriteLine(Awardments[i].IsAchieved);
-                                }
-                            }
+                                container = parentStrorageManager.StorageDevice.EndOpenContainer(cAsyncResult);
 
-                            IsSaved = true;
-                            container.Dispose();
+                                // Open the file, creating it if necessary
+                                Stream stream = container.OpenFile(GamerTag, FileMode.Create, FileAccess.Write);
+
+                                using (StreamWriter write = new StreamWriter(stream))
+                                {
+                                    for (int i = 0; i < Awardments.Length; i++)
+                                    {
+                                        // Writes bool.ToString(), giving "True" or "False", which
+                                        // bool.Parse reads back on load.
+                                        write.WriteLine(Awardments[i].IsAchieved);
+                                    }
+                                }
+
+                                IsSaved = true;
+                                isSaving = false;
+                                container.Dispose();
+                            }
+                            catch
+                            {
+                                isSaving = false;
+                            }
 
                         }), null);
                 }
             }
-            catch { }
+            catch { isSaving = false; }
 
         }
 

@@ -75,51 +75,60 @@ namespace StorageManagement
                         gameTitle,
                         new AsyncCallback(cAsyncResult =>
                         {
-                            container = StorageDevice.EndOpenContainer(cAsyncResult);
-                            // A missing file still ends loading with empty tables and turns
-                            // networking acceptance on.
-                            if (container.FileExists("ScoreBoard"))
+                            try
                             {
-                                Stream load = container.OpenFile("ScoreBoard", FileMode.Open, FileAccess.Read);
-                                using (StreamReader read = new StreamReader(load))
+                                container = StorageDevice.EndOpenContainer(cAsyncResult);
+                                // A missing file still ends loading with empty tables and turns
+                                // networking acceptance on.
+                                if (container.FileExists("ScoreBoard"))
                                 {
-                                    string line;
-                                    while ((line = read.ReadLine()) != null)
+                                    Stream load = container.OpenFile("ScoreBoard", FileMode.Open, FileAccess.Read);
+                                    using (StreamReader read = new StreamReader(load))
                                     {
-                                        // Line format is
-                                        // "table,gamertag,score,local,sharing,display," with a
-                                        // trailing comma, so splits has 7 items and the last is
-                                        // empty. A comma inside a gamer tag would shift every
-                                        // later field.
-                                        string[] splits = line.Split(',');
-                                        int position = int.Parse(splits[0]);
-                                        ScoreBoardStorageEntry entry = new ScoreBoardStorageEntry();
-                                        entry.GamerTag = splits[1];
-                                        entry.Score = int.Parse(splits[2], CultureInfo.InvariantCulture);
-                                        entry.LocalProfile = bool.Parse(splits[3]);
-                                        entry.SharingEnabled = bool.Parse(splits[4]);
-                                        entry.DisplayInLocal = bool.Parse(splits[5]);
-                                        // The table number must be below numberOfScoreBoards or
-                                        // this throws inside the callback.
-                                        scoreBoardFile[position].Add(entry);
-                                    }
+                                        string line;
+                                        while ((line = read.ReadLine()) != null)
+                                        {
+                                            // Line format is
+                                            // "table,gamertag,score,local,sharing,display," with a
+                                            // trailing comma, so splits has 7 items and the last is
+                                            // empty. A comma inside a gamer tag would shift every
+                                            // later field.
+                                            string[] splits = line.Split(',');
+                                            int position = int.Parse(splits[0]);
+                                            ScoreBoardStorageEntry entry = new ScoreBoardStorageEntry();
+                                            entry.GamerTag = splits[1];
+                                            entry.Score = int.Parse(splits[2], CultureInfo.InvariantCulture);
+                                            entry.LocalProfile = bool.Parse(splits[3]);
+                                            entry.SharingEnabled = bool.Parse(splits[4]);
+                                            entry.DisplayInLocal = bool.Parse(splits[5]);
+                                            // The table number must be below numberOfScoreBoards or
+                                            // this throws inside the callback.
+                                            scoreBoardFile[position].Add(entry);
+                                        }
                                     
+                                    }
+                                    IsLoaded = true;
+                                    isLoading = false;
+                                    container.Dispose();
+                                    IsAcceptingNetworking = true;
                                 }
-                                IsLoaded = true;
-                                container.Dispose();
-                                IsAcceptingNetworking = true;
+                                else
+                                {
+                                    IsLoaded = true;
+                                    isLoading = false;
+                                    container.Dispose();
+                                    IsAcceptingNetworking = true;
+                                }
                             }
-                            else
+                            catch
                             {
-                                IsLoaded = true;
-                                container.Dispose();
-                                IsAcceptingNetworking = true;
+                                isLoading = false;
                             }
 
                         }), null);
                 }
             }
-            catch { }
+            catch { isLoading = false; }
         }
 
         public void SaveScoreBoardFile(List<ScoreBoardStorageEntry>[] scoreboards, string gameTitle)
@@ -128,46 +137,55 @@ namespace StorageManagement
             {
                 if (!isSaving)
                 {
-                    // Networking acceptance is turned off for the save and is not turned back on
-                    // in this method.
+                    // Networking acceptance is turned off for the save and turned back on once the
+                    // file is written.
                     IsAcceptingNetworking = false;
                     isSaving = true;
                     StorageDevice.BeginOpenContainer(
                         gameTitle,
                         new AsyncCallback(cAsyncResult =>
                         {
-                            container = StorageDevice.EndOpenContainer(cAsyncResult);
-
-                            // Open the file, creating it if necessary
-                            Stream stream = container.OpenFile("ScoreBoard", FileMode.Create, FileAccess.Write);
-
-                            using (StreamWriter write = new StreamWriter(stream))
+                            try
                             {
-                                for (int i = 0; i < scoreboards.Length; i++)
-                                {
-                                    for (int j = 0; j < scoreboards[i].Count; j++)
-                                    {
-                                        write.Write((i.ToString() + ","));
-                                        write.Write(scoreboards[i][j].GamerTag+",");
-                                        // The invariant culture keeps the digits readable by the
-                                        // invariant parse on load.
-                                        write.Write(Convert.ToString(scoreboards[i][j].Score, CultureInfo.InvariantCulture)+",");
-                                        write.Write(scoreboards[i][j].LocalProfile + ",");
-                                        write.Write(scoreboards[i][j].SharingEnabled + ",");
-                                        write.Write(scoreboards[i][j].DisplayInLocal + ",");
-                                        write.WriteLine();
+                                container = StorageDevice.EndOpenContainer(cAsyncResult);
 
+                                // Open the file, creating it if necessary
+                                Stream stream = container.OpenFile("ScoreBoard", FileMode.Create, FileAccess.Write);
+
+                                using (StreamWriter write = new StreamWriter(stream))
+                                {
+                                    for (int i = 0; i < scoreboards.Length; i++)
+                                    {
+                                        for (int j = 0; j < scoreboards[i].Count; j++)
+                                        {
+                                            write.Write((i.ToString() + ","));
+                                            write.Write(scoreboards[i][j].GamerTag+",");
+                                            // The invariant culture keeps the digits readable by the
+                                            // invariant parse on load.
+                                            write.Write(Convert.ToString(scoreboards[i][j].Score, CultureInfo.InvariantCulture)+",");
+                                            write.Write(scoreboards[i][j].LocalProfile + ",");
+                                            write.Write(scoreboards[i][j].SharingEnabled + ",");
+                                            write.Write(scoreboards[i][j].DisplayInLocal + ",");
+                                            write.WriteLine();
+
+                                        }
                                     }
                                 }
-                            }
 
-                            IsSaved = true;
-                            container.Dispose();
+                                IsSaved = true;
+                                isSaving = false;
+                                IsAcceptingNetworking = true;
+                                container.Dispose();
+                            }
+                            catch
+                            {
+                                isSaving = false;
+                            }
 
                         }), null);
                 }
             }
-            catch { }
+            catch { isSaving = false; }
         }
 
         string[] OK = new string[1] { "OK" };

@@ -354,8 +354,8 @@ namespace ScreenManagement
                 if (gameTime.TotalGameTime.TotalSeconds - awardMessageCallTime[0] < 5d)
                 {
                     lastAward[0].Draw(spriteBatch, true);
-                    // awardSoundPlayed is never reset here, so the award sound plays only for the
-                    // first award shown.
+                    // awardSoundPlayed is reset when an award is dropped, so each award plays the
+                    // sound once.
                     if (!awardSoundPlayed)
                     {
                         awardment.Play();
@@ -366,6 +366,7 @@ namespace ScreenManagement
                 {
                     awardMessageCallTime.RemoveAt(0);
                     lastAward.RemoveAt(0);
+                    awardSoundPlayed = false;
                     if (awardMessageCallTime.Count > 0)
                     {
                         awardMessageCallTime[0] = (int)gameTime.TotalGameTime.TotalSeconds;
@@ -859,7 +860,7 @@ namespace ScreenManagement
                     scoreItem.Position.Y -= 5f;
                     floatingScores[i] = scoreItem;
                     if (floatingScores[i].Position.Y < 360 - cardHeight - 40)
-                        floatingScores.RemoveAt(i);
+                        floatingScores.RemoveAt(i--);
                 }
             }
 
@@ -1055,7 +1056,9 @@ namespace ScreenManagement
 
         public void Resume()
         {
-            gameTimer.Start();
+            // The clock runs on only if it had started and the game is not over.
+            if (!gameOver && gameTimer.ElapsedTicks > 0)
+                gameTimer.Start();
         }
 
 

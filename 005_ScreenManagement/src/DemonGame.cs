@@ -612,6 +612,7 @@ namespace ScreenManagement
                 {
                     awardMessageCallTime.RemoveAt(0);
                     lastAward.RemoveAt(0);
+                    awardSoundPlayed = false;
                     if (awardMessageCallTime.Count > 0)
                     {
                         awardMessageCallTime[0] = (int)gameTime.TotalGameTime.TotalSeconds;
@@ -636,7 +637,9 @@ namespace ScreenManagement
         }
         public void Resume()
         {
-            gameTimer.Start();
+            // The clock runs on only if it had started and the game is not over.
+            if (!gameOver && gameTimer.ElapsedTicks > 0)
+                gameTimer.Start();
         }
         /// <summary>
         /// The "+N" text starts centred at Y 320. Update moves it upward and removes it.
@@ -729,7 +732,7 @@ namespace ScreenManagement
                                         dealtPile.RemoveAt(dealtPile.Count - 1);
                                     }
                                 }
-                                else
+                                else if (pileLists[4].Count > 0)
                                     list0Selected = true;
                         }
                         else if (list0Selected)
@@ -857,7 +860,7 @@ namespace ScreenManagement
                                             dealtPile.RemoveAt(dealtPile.Count - 1);
                                         }
                                     }
-                                    else
+                                    else if (pileLists[5].Count > 0)
                                         list1Selected = true;
                             }
                             else if (list0Selected)
@@ -977,7 +980,7 @@ namespace ScreenManagement
                                                 dealtPile.RemoveAt(dealtPile.Count - 1);
                                             }
                                         }
-                                        else
+                                        else if (pileLists[6].Count > 0)
                                             list2Selected = true;
                                 }
                                 else if (list0Selected)
@@ -1095,7 +1098,7 @@ namespace ScreenManagement
                                                     dealtPile.RemoveAt(dealtPile.Count - 1);
                                                 }
                                             }
-                                            else
+                                            else if (pileLists[7].Count > 0)
                                                 list3Selected = true;
                                     }
                                     else if (list0Selected)
@@ -1245,7 +1248,7 @@ namespace ScreenManagement
                     floatingScores[i] = copy;
 
                     if (floatingScores[i].Position.Y < 360 - cardHeight - 40)
-                        floatingScores.RemoveAt(i);
+                        floatingScores.RemoveAt(i--);
                 }
 
             // Award 4 is granted once every foundation has at least one card.

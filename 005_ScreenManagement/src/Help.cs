@@ -90,8 +90,8 @@ namespace ScreenManagement
                                         helpStrings[index].CenterH(640, helpFileLinesToCenter);
                                     else
                                         helpStrings[index].CenterH(640, true);
-                                    tempFile = "";
                                 }
+                                tempFile = "";
                                 index++;
                             }
                             else

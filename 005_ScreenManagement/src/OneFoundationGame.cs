@@ -252,7 +252,9 @@ namespace ScreenManagement
         //</summary>
         public void Resume()
         {
-            gameTimer.Start();
+            // The clock runs on only if it had started and the game is not over.
+            if (!gameOver && gameTimer.ElapsedTicks > 0)
+                gameTimer.Start();
         }
 
         //<summary>
@@ -760,7 +762,7 @@ namespace ScreenManagement
                     // The cut-off is 360 - 166 - 40 = 154. Starting from 320, a score lasts about
                     // 34 frames.
                     if (floatingScores[i].Position.Y < 360 - cardHeight - 40)
-                        floatingScores.RemoveAt(i);
+                        floatingScores.RemoveAt(i--);
                 }
             }
 

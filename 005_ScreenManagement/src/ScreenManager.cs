@@ -427,9 +427,9 @@ namespace ScreenManagement
             //So the player doesn't lose any hard earned achievements
             if (isExiting)
             {
-                // Scoreboards are written only after the awardment save has finished. Until then
-                // this block is skipped each frame and retried.
-                if (storageManager.playerOneAwardments.IsSaved)
+                // Scoreboards are written only after the awardment save has finished, and only
+                // until their own save has. Until then this block is skipped each frame and retried.
+                if (storageManager.playerOneAwardments.IsSaved && !storageManager.IsSaved)
                 {
                     //Turn all scoreboard entries into storage entries to save them
                     List<ScoreBoardStorageEntry>[] scoresToSave = new List<ScoreBoardStorageEntry>[4];

@@ -178,7 +178,9 @@ namespace ScreenManagement
 
         public void Resume()
         {
-            gameTimer.Start();
+            // The clock runs on only if it had started and the game is not over.
+            if (!gameOver && gameTimer.ElapsedTicks > 0)
+                gameTimer.Start();
         }
 
         public void Pause()
@@ -274,7 +276,7 @@ namespace ScreenManagement
                 }
             }
 
-            spriteBatch.DrawString(gameFont, "Score: " + (score - deductions).ToString(), new Vector2(150, 200), Color.LawnGreen);
+            spriteBatch.DrawString(gameFont, "Score: " + (GameWon() ? score : score - deductions).ToString(), new Vector2(150, 200), Color.LawnGreen);
             string timeString = "Time: ";
             // Zero-pads minutes and seconds to two digits, so 65 seconds shows as 01:05.
             // Elapsed.Minutes holds only the minutes component and wraps after an hour.
@@ -345,7 +347,7 @@ namespace ScreenManagement
             {
                 // Dealing applies the missed-move penalties in DealNewHand before new cards cover
                 // the old tops.
-                if (undealtPiles > 0)
+                if (undealtPiles > 0 && !gameOver)
                     DealNewHand();
 
                 if (!gameOver)
@@ -460,7 +462,7 @@ namespace ScreenManagement
                     floatingScores[i] = temp;
 
                     if (floatingScores[i].Position.Y < 360 - (cardHeight / 2))
-                        floatingScores.RemoveAt(i);
+                        floatingScores.RemoveAt(i--);
                 }
             }
 
@@ -655,9 +657,14 @@ namespace ScreenManagement
             bool noMoreMoves = false;
             // The player can always deal while groups remain, so a loss is only possible after the
             // last deal.
+            // An ace alone in its pile can only change places with an empty pile, which changes
+            // nothing, so it is no move here, as it costs nothing when dealing.
             if (undealtPiles == 0)
             {
-                if (!ValidMove(0, false) && !ValidMove(1, false) && !ValidMove(2, false) && !ValidMove(3, false))
+                if ((!ValidMove(0, false) || pileLists[0].Count == 1 && pileLists[0][0].Value == 1)
+                    && (!ValidMove(1, false) || pileLists[1].Count == 1 && pileLists[1][0].Value == 1)
+                    && (!ValidMove(2, false) || pileLists[2].Count == 1 && pileLists[2][0].Value == 1)
+                    && (!ValidMove(3, false) || pileLists[3].Count == 1 && pileLists[3][0].Value == 1))
                     noMoreMoves = true;
             }
             return noMoreMoves;

@@ -23,7 +23,8 @@ namespace ScoreBoardManagement
         Stopwatch currentNetworkSessionTime;
         /// <summary>
         /// Stays true while a find, join or create is pending, so Update does not start another one
-        /// each frame. It is cleared only after the session is disposed on timeout.
+        /// each frame. It is cleared after the session is disposed on timeout, or when a find or
+        /// join fails.
         /// </summary>
         bool isFinding;
         InputManager inputManager;
@@ -78,31 +79,47 @@ namespace ScoreBoardManagement
                         isFinding = true;
                         // The callbacks run asynchronously. CurrentNetworkSession is set there,
                         // not here.
-                        NetworkSession.BeginFind(NetworkSessionType.PlayerMatch, gamers, null, delegate(IAsyncResult findResult)
+                        NetworkSession.BeginFind(NetworkSessionType.SystemLink, gamers, null, delegate(IAsyncResult findResult)
                         {
-                            var availableSessions = NetworkSession.EndFind(findResult);
-                            if (availableSessions.Count > 0)
+                            try
                             {
-                                Random pickSessionRandomly = new Random();
-                                // A random pick spreads joining players across the available
-                                // sessions.
-                                int sessionIndex = pickSessionRandomly.Next(availableSessions.Count);
-                                var availableSession = availableSessions[sessionIndex];
-                                NetworkSession.BeginJoin(availableSession, delegate(IAsyncResult joinResult)
+                                var availableSessions = NetworkSession.EndFind(findResult);
+                                if (availableSessions.Count > 0)
                                 {
-                                    CurrentNetworkSession = NetworkSession.EndJoin(joinResult);
-                                    currentNetworkSessionTime.Start();
-                                }, null);
+                                    Random pickSessionRandomly = new Random();
+                                    // A random pick spreads joining players across the available
+                                    // sessions.
+                                    int sessionIndex = pickSessionRandomly.Next(availableSessions.Count);
+                                    var availableSession = availableSessions[sessionIndex];
+                                    NetworkSession.BeginJoin(availableSession, delegate(IAsyncResult joinResult)
+                                    {
+                                        try
+                                        {
+                                            CurrentNetworkSession = NetworkSession.EndJoin(joinResult);
+                                            currentNetworkSessionTime.Start();
+                                        }
+                                        catch
+                                        {
+                                            isFinding = false;
+                                        }
+                                    }, null);
+                                }
+                                else
+                                {
+                                    // With no session found this machine hosts one, with up to 31
+                                    // gamers and no private slots.
+                                    NetworkSession.BeginCreate(NetworkSessionType.SystemLink, gamers, 31, 0, null, delegate(IAsyncResult createResult)
+                                    {
+                                        CurrentNetworkSession = NetworkSession.EndCreate(createResult);
+                                        currentNetworkSessionTime.Start();
+                                    }, null);
+                                }
                             }
-                            else
+                            catch
                             {
-                                // With no session found this machine hosts one, with up to 31
-                                // gamers and no private slots.
-                                NetworkSession.BeginCreate(NetworkSessionType.SystemLink, gamers, 31, 0, null, delegate(IAsyncResult createResult)
-                                {
-                                    CurrentNetworkSession = NetworkSession.EndCreate(createResult);
-                                    currentNetworkSessionTime.Start();
-                                }, null);
+                                // A failed find or join leaves no session, so the next Update
+                                // looks again.
+                                isFinding = false;
                             }
                         }, null);
                     }

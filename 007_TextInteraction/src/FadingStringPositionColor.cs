@@ -266,11 +266,12 @@ namespace TextInteraction
             float stringWidth = 0;
             for (int i = 0; i < Characters.Length; i++)
             {
-                stringWidth += Characters[i].Measure().X;
+                // The width reaches the furthest right edge of any letter as laid out, so the
+                // extra quarter spacing of the alternate-font layout counts too.
+                stringWidth = Math.Max(stringWidth, Characters[i].BasePosition.X + Characters[i].Measure().X - Characters[0].BasePosition.X);
             }
 
-            // Example: a 300-wide box with 200 pixels of text adds 50. Width sums plain measures
-            // and ignores the extra quarter spacing of the alternate-font layout.
+            // Example: a 300-wide box with 200 pixels of text adds 50.
             toAdd = (textBoxWidth - stringWidth) / 2;
 
             for (int i = 0; i < Characters.Length; i++)

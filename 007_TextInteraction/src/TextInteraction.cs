@@ -283,16 +283,15 @@ namespace TextInteraction
             string[] subWords = lines[i].Split('\n');
             for (int j = 0; j < subWords.Length; ++j)
             {
-              // An empty part from splitting on line breaks stands for consecutive breaks and is
-              // emitted as two breaks.
-              if (subWords[j] == "") // \n\n, so appended
+              // Every line break in the word starts a new line, so an empty part between two of
+              // them stands for a blank line.
+              if (j > 0)
               {
-                sb.Append("\n\n");
-                ++multiplier;
+                sb.Append("\n");
                 ++multiplier;
                 currentLineWidth = 0;
               }
-              else
+              if (subWords[j] != "")
               {
                 vect = SpriteFont.MeasureString(subWords[j]);
                 // A single word wider than maxLineWidth still goes on its own line unbroken.

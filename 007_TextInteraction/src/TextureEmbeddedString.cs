@@ -142,10 +142,10 @@ namespace TextInteraction
                     counter = lines[x].IndexOf(fiveNonBreakSpace, counter);
                     while (counter <= lines[x].LastIndexOf(fiveNonBreakSpace) && counter != -1)
                     {
-                        // Puts the icon at its base X plus smallest minus the line's extra margin
-                        // over smallest. Note that the padding added to the line moves its text
-                        // right by that amount.
-                        Textures[textureCounter].Position.X = Textures[textureCounter].BasePosition.X + (int)smallest - ((int)num - (int)smallest);
+                        // Puts the icon at its base X plus smallest plus the line's extra margin
+                        // over smallest, as the padding added to the line moves its text right by
+                        // that amount.
+                        Textures[textureCounter].Position.X = Textures[textureCounter].BasePosition.X + (int)smallest + ((int)num - (int)smallest);
                         textureCounter++;
                         counter += 1;
                         counter = lines[x].IndexOf(fiveNonBreakSpace, counter);
@@ -175,13 +175,13 @@ namespace TextInteraction
             int textureCounter = 0;
             int counter = 0;
             string[] lines = Text.Split('\n');
+            // The block of lines is moved once, from its current value, so calling this again
+            // moves the text further.
+            Vector2 size = SpriteFont.MeasureString(Text);
+            float num = (textBoxHeight - size.Y) / 2;
+            Position.Y += (int)num;
             for (int x = 0; x < lines.Length; x++)
             {
-                Vector2 size = SpriteFont.MeasureString(lines[x]);
-                float num = (textBoxHeight - size.Y) / 2;
-                // Position.Y is moved once for every line, and from its current value, so calling
-                // this again moves the text further.
-                Position.Y += (int)num;
                 if (lines[x].Contains(fiveNonBreakSpace))
                 {
                     // counter is not reset before this search. It is reset only after each line,
@@ -196,8 +196,8 @@ namespace TextInteraction
                     }
                 }
                 counter = 0;
-                // The lines are joined again without '\n', so line breaks are removed from Text.
                 textBuilder.Append(lines[x]);
+                if (x != lines.Length - 1) textBuilder.Append("\n");
             }
             Text = textBuilder.ToString();
         }
@@ -604,8 +604,15 @@ namespace TextInteraction
                 int numOfSpaces = (int)Math.Abs((int)num / spaceLength);
                 string spaces = new string(' ', numOfSpaces);
                 textBuilder.Append(spaces);
+                // The icons on the first line move right with its padding.
+                int counter = lines[0].IndexOf(fiveNonBreakSpace);
+                for (int textureCounter = 0; counter != -1; textureCounter++)
+                {
+                    Textures[textureCounter].Position.X += (int)(numOfSpaces * spaceLength);
+                    counter = lines[0].IndexOf(fiveNonBreakSpace, counter + 1);
+                }
                 // Every line, including the last, gets a trailing '\n', so Text grows by one line
-                // break per call. Icon positions are not adjusted.
+                // break per call.
                 for (int x = 0; x < lines.Length; x++)
                 {
                     textBuilder.Append(lines[x]);

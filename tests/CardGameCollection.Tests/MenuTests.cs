@@ -11,6 +11,7 @@ using InputManagement;
 using MenuManagement;
 using ScreenManagement;
 using ScoreBoardManagement;
+using StorageManagement;
 using TextInteraction;
 using Xunit;
 
@@ -189,6 +190,10 @@ namespace CardGameCollection.Tests
                 Assert.True(File.Exists(Path.Combine(container, Environment.UserName)));
                 Assert.True(File.Exists(Path.Combine(container, "ScoreBoard")));
                 Assert.True(console.ExitRequested);
+                // Once written, the scoreboards are not written again on the frames that follow.
+                File.Delete(Path.Combine(container, "ScoreBoard"));
+                console.Frames(2);
+                Assert.False(File.Exists(Path.Combine(container, "ScoreBoard")));
             }
         }
 
@@ -217,6 +222,35 @@ namespace CardGameCollection.Tests
                 ScoreBoardEntry remote = console.ScoreBoards.Scoreboards[3].Single();
                 Assert.Equal(("Remote", 900, false, true, false), (remote.GamerTag, remote.Score, remote.LocalProfile, remote.SharingEnabled, remote.DisplayInLocal));
                 Assert.Empty(console.ScoreBoards.Scoreboards[0]);
+            }
+        }
+
+        [Fact]
+        public void SavesAndLoadsRunAgainAndWaitForADevice()
+        {
+            using (Session console = new Session().ToMenu())
+            {
+                StorageManager storage = console.Storage;
+                string container = Path.Combine(console.SaveFolder, "SavedGames", "4in1CardGameCollection");
+                storage.playerOneAwardments.SaveAwardmentFile();
+                storage.playerOneAwardments.Awardments[7].IsAchieved = true;
+                storage.playerOneAwardments.SaveAwardmentFile();
+                Assert.Equal("True", File.ReadAllLines(Path.Combine(container, Environment.UserName))[7]);
+
+                List<ScoreBoardStorageEntry>[] scores = Enumerable.Range(0, 4).Select(i => new List<ScoreBoardStorageEntry>()).ToArray();
+                storage.SaveScoreBoardFile(scores, "4in1CardGameCollection");
+                scores[1].Add(new ScoreBoardStorageEntry("Ann", 300, true, true, true));
+                storage.SaveScoreBoardFile(scores, "4in1CardGameCollection");
+                Assert.True(storage.IsAcceptingNetworking);
+                storage.LoadScoreBoardFile(4, "4in1CardGameCollection");
+                Assert.Equal("Ann", storage.scoreBoardFile[1].Single().GamerTag);
+
+                StorageManager fresh = new StorageManager();
+                fresh.LoadScoreBoardFile(4, "4in1CardGameCollection");
+                fresh.GetStorageDevice();
+                fresh.LoadScoreBoardFile(4, "4in1CardGameCollection");
+                Assert.True(fresh.IsLoaded);
+                Assert.Equal(300, fresh.scoreBoardFile[1].Single().Score);
             }
         }
 
@@ -375,6 +409,47 @@ namespace CardGameCollection.Tests
                 Assert.Equal(0, single.CurrentSelected);
                 single.SelectPrevious(true);
                 Assert.Equal(2, single.CurrentSelected);
+
+                // A later page stands in rows like the first.
+                Assert.Equal(paged.MenuItems[0][0].Text.Position.Y, paged.MenuItems[1][0].Text.Position.Y);
+
+                // Without the slide, entries take selection at once; coloured entries keep their colour.
+                StringPositionColor[] coloured = new[] { "One", "Two" }.Select(text => new StringPositionColor(text, Vector2.Zero, Color.LawnGreen, font)).ToArray();
+                PlainTextMenu still = new PlainTextMenu(coloured, Color.White, console.Game.GraphicsDevice, false);
+                still.SelectNext(false);
+                still.Update();
+                Assert.Equal(1, still.CurrentSelected);
+                Assert.Equal(new[] { Color.LawnGreen, Color.White }, still.MenuItems[0].Select(item => item.Text.Color));
+                PlainTextMenu sliding = new PlainTextMenu(new[] { new StringPositionColor("Three", Vector2.Zero, Color.Tomato, font) }, Color.White, console.Game.GraphicsDevice);
+                sliding.Update();
+                Assert.Equal(Color.Tomato, sliding.MenuItems[0][0].Text.Color);
+            }
+        }
+
+        [Fact]
+        public void TextBreaksAtEachLineBreakAndCentresItsIconsWithTheirLines()
+        {
+            using (Session console = new Session())
+            {
+                SpriteFont font = console.Game.Content.Load<SpriteFont>("HelpFont");
+                Assert.Equal("One \nTwo \nThree ", new StringPositionColor("One\nTwo \nThree", Vector2.Zero, Color.White, font, 1000).Text);
+
+                // An icon on a narrower line moves right with the padding that centres that line.
+                TextureEmbeddedString centred = new TextureEmbeddedString("A much longer first line of text \n [A] go", font, Vector2.Zero);
+                float margin = (640 - font.MeasureString(centred.Text.Split('\n')[1]).X) / 2;
+                centred.CenterH(640);
+                Assert.Equal(centred.Textures[0].BasePosition.X + (int)margin, centred.Textures[0].Position.X);
+
+                TextureEmbeddedString title = new TextureEmbeddedString("[A] Start", font, Vector2.Zero);
+                title.CenterH(640, true);
+                string padded = title.Text.Split('\n')[0];
+                Assert.Equal((int)((padded.Length - padded.TrimStart(' ').Length) * font.MeasureString(" ").X), title.Textures[0].Position.X);
+
+                TextureEmbeddedString block = new TextureEmbeddedString("One \n Two", font, Vector2.Zero);
+                float height = font.MeasureString(block.Text).Y;
+                block.CenterV(720);
+                Assert.Equal(2, block.Text.Split('\n').Length);
+                Assert.Equal((int)((720 - height) / 2), block.Position.Y);
             }
         }
     }

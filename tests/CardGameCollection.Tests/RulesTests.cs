@@ -90,6 +90,12 @@ namespace CardGameCollection.Tests
                 console.Press(Buttons.A);
                 console.Press(Buttons.X, Buttons.DPadUp);
                 Assert.Equal("5Spades,6Spades|5Hearts,6Hearts|||9Spades,8Hearts,7Clubs|7Hearts|||", Layout(piles));
+
+                // The emptied pile cannot be picked, so the next press moves the dealt card instead.
+                dealt.Add(C(12, Suit.Hearts));
+                console.Press(Buttons.Y);
+                console.Press(Buttons.B, Buttons.DPadDown);
+                Assert.Equal("5Spades,6Spades|5Hearts,6Hearts|||9Spades,8Hearts,7Clubs|7Hearts||12Hearts|", Layout(piles));
             }
         }
 
@@ -144,6 +150,13 @@ namespace CardGameCollection.Tests
                 Assert.Equal(22, Session.Get<int>(game, "deductions"));
                 Assert.Equal(11, Session.Get<int>(game, "undealtPiles"));
                 Assert.Equal(new[] { 3, 2, 2, 1 }, piles.Select(pile => pile.Count));
+
+                // After the last deal, a lone ace that could only change places with an empty pile
+                // is no move, and the game is lost.
+                Session.Set(game, "undealtPiles", 0);
+                Session.Set(game, "pileLists", new[] { Pile(C(1, Suit.Spades)), Pile(), Pile(C(4, Suit.Diamonds)), Pile(C(5, Suit.Clubs)) });
+                console.Frame();
+                Assert.Equal(ScreenCollection.Defeat, console.Top);
             }
         }
 

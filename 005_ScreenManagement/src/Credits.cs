@@ -35,10 +35,8 @@ namespace ScreenManagement
             // PlainTextMenu takes a single highlight colour, so each line's own colour is copied
             // back from creditsStrings afterwards. That way headings stay Tomato and names stay
             // LawnGreen.
-            for (int i = 0; i < credits.MenuItems.Length; i++)
+            for (int i = 0; i < credits.MenuItems[0].Length; i++)
             {
-                // Indexes row 0 by i, while the loop bound is MenuItems.Length, the number of
-                // rows.
                 credits.MenuItems[0][i].Text.Color = creditsStrings[i].Color;
             }
             parentScreenManager = parent;

@@ -428,7 +428,8 @@ namespace ScreenManagement
             if (isExiting)
             {
                 // Scoreboards are written only after the awardment save has finished, and only
-                // until their own save has. Until then this block is skipped each frame and retried.
+                // until their own save has. Until then this block is skipped each frame and
+                // retried.
                 if (storageManager.playerOneAwardments.IsSaved && !storageManager.IsSaved)
                 {
                     //Turn all scoreboard entries into storage entries to save them

@@ -656,9 +656,8 @@ namespace ScreenManagement
         {
             bool noMoreMoves = false;
             // The player can always deal while groups remain, so a loss is only possible after the
-            // last deal.
-            // An ace alone in its pile can only change places with an empty pile, which changes
-            // nothing, so it is no move here, as it costs nothing when dealing.
+            // last deal. An ace alone in its pile can only change places with an empty pile, which
+            // changes nothing, so it is no move here, as it costs nothing when dealing.
             if (undealtPiles == 0)
             {
                 if ((!ValidMove(0, false) || pileLists[0].Count == 1 && pileLists[0][0].Value == 1)

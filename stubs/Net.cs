@@ -2,12 +2,12 @@
 // travel as UDP datagrams on the local network, this machine included, so consoles in separate
 // programs meet, and so do two sessions in one program. Whatever session type is asked for, it is
 // System Link, and a search finds only the sessions created with the type it asks for. The host of
-// a session listens on the System Link port: 3074, or the value of the
-// SYSTEM_LINK_PORT environment variable. BeginFind asks on that port at the broadcast address and
-// at this machine, and completes on a worker thread with the hosts that answered within a quarter
-// of a second. A joining console takes a free port, and the host tells every member where the
-// others are. SendData sends each packet straight to every other gamer in the session; Update
-// takes in what has arrived. Dispose leaves the session, and a host that leaves ends it for all.
+// a session listens on the System Link port: 3074, or the value of the SYSTEM_LINK_PORT environment
+// variable. BeginFind asks on that port at the broadcast address and at this machine, and completes
+// on a worker thread with the hosts that answered within a quarter of a second. A joining console
+// takes a free port, and the host tells every member where the others are. SendData sends each
+// packet straight to every other gamer in the session; Update takes in what has arrived. Dispose
+// leaves the session, and a host that leaves ends it for all.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -160,8 +160,8 @@ namespace StorageManagement
                                         {
                                             write.Write((i.ToString() + ","));
                                             write.Write(scoreboards[i][j].GamerTag+",");
-                                            // The invariant culture keeps the digits readable by the
-                                            // invariant parse on load.
+                                            // The invariant culture keeps the digits readable by
+                                            // the invariant parse on load.
                                             write.Write(Convert.ToString(scoreboards[i][j].Score, CultureInfo.InvariantCulture)+",");
                                             write.Write(scoreboards[i][j].LocalProfile + ",");
                                             write.Write(scoreboards[i][j].SharingEnabled + ",");

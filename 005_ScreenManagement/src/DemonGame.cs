@@ -653,8 +653,9 @@ namespace ScreenManagement
         /// <summary>
         /// Reads player one's controller once per frame. Holding up means "move to a foundation"
         /// and holding down means "move to a tableau pile". A face button picks the pile: A for
-        /// 0/4, X for 1/5, Y for 2/6, B for 3/7. With nothing held, a face button selects a non-empty
-        /// tableau pile as the source. A second press then moves from it, or cancels the selection.
+        /// 0/4, X for 1/5, Y for 2/6, B for 3/7. With nothing held, a face button selects a
+        /// non-empty tableau pile as the source. A second press then moves from it, or cancels the
+        /// selection.
         /// </summary>
         void ProcessInput()
         {

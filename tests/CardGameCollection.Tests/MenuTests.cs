@@ -413,7 +413,8 @@ namespace CardGameCollection.Tests
                 // A later page stands in rows like the first.
                 Assert.Equal(paged.MenuItems[0][0].Text.Position.Y, paged.MenuItems[1][0].Text.Position.Y);
 
-                // Without the slide, entries take selection at once; coloured entries keep their colour.
+                // Without the slide, entries take selection at once; coloured entries keep their
+                // colour.
                 StringPositionColor[] coloured = new[] { "One", "Two" }.Select(text => new StringPositionColor(text, Vector2.Zero, Color.LawnGreen, font)).ToArray();
                 PlainTextMenu still = new PlainTextMenu(coloured, Color.White, console.Game.GraphicsDevice, false);
                 still.SelectNext(false);

@@ -91,7 +91,8 @@ namespace CardGameCollection.Tests
                 console.Press(Buttons.X, Buttons.DPadUp);
                 Assert.Equal("5Spades,6Spades|5Hearts,6Hearts|||9Spades,8Hearts,7Clubs|7Hearts|||", Layout(piles));
 
-                // The emptied pile cannot be picked, so the next press moves the dealt card instead.
+                // The emptied pile cannot be picked, so the next press moves the dealt card
+                // instead.
                 dealt.Add(C(12, Suit.Hearts));
                 console.Press(Buttons.Y);
                 console.Press(Buttons.B, Buttons.DPadDown);

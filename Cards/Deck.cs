@@ -120,15 +120,15 @@ namespace Cards
         public List<Card> Shuffle(int numberOfDecks)
         {
             // The array sets how many picks are made: 52 per deck, so 2 decks give 104.
-            int[] ints = new int[(numberOfDecks * 52)];
-            List<int> intList = new List<int>();
+            int[] indices = new int[numberOfDecks * 52];
+            List<int> unpicked = new List<int>();
             List<int> shuffledList = new List<int>();
 
             // With several decks, each index 0 to 51 is added once per deck. Copies of a card are
             // then the same Card object, not separate instances.
             for (int deck = 0; deck < numberOfDecks; deck++)
                 for (int i = 0; i < 52; i++)
-                    intList.Add(i);
+                    unpicked.Add(i);
 
             // The first generator is seeded from the clock. Two Deck shuffles made within the same
             // clock tick can therefore produce the same order.
@@ -136,24 +136,24 @@ namespace Cards
             Random random2 = new Random(random1.Next());
             Random random3 = new Random(random2.Next());
 
-            for (int i = 0; i < ints.Length; i++)
+            for (int i = 0; i < indices.Length; i++)
             {
                 // Each pick is uniform over the indices still left, and the chosen one is then
                 // removed. This makes every ordering equally likely. Removing from a list makes
                 // each pick cost up to n steps.
-                int intTemp = random3.Next(intList.Count);
-                shuffledList.Add(intList[intTemp]);
-                intList.RemoveAt(intTemp);
+                int pick = random3.Next(unpicked.Count);
+                shuffledList.Add(unpicked[pick]);
+                unpicked.RemoveAt(pick);
             }
 
             // The list replaces the array, and the array's length stays the same.
-            ints = shuffledList.ToArray();
+            indices = shuffledList.ToArray();
             List<Card> cards = new List<Card>();
 
             // The shuffled indices are mapped back to cards in the base deck. A numberOfDecks of 0
             // returns an empty list, and a negative count throws when the array is created.
-            for (int i = 0; i < ints.Length; i++)
-                cards.Add(baseDeck[ints[i]]);
+            for (int i = 0; i < indices.Length; i++)
+                cards.Add(baseDeck[indices[i]]);
 
             // A new list is returned and Cards is left unchanged. Callers must assign the result
             // to Cards themselves.

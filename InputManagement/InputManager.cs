@@ -120,19 +120,19 @@ namespace InputManagement
         public void GetActiveController(int player)
         {
             // This list will be used to check to see if controllers are already in use
-            List<PlayerIndex> ids = new List<PlayerIndex>();
+            List<PlayerIndex> portsInUse = new List<PlayerIndex>();
 
-            // If the controllers are active add the PlayerIndex to the ids list
+            // If the controllers are active add the PlayerIndex to the portsInUse list
             if (playerOneController != null && player != 1)
-                ids.Add(playerOneController.PlayerIndex);
-            // A player value outside 1 to 4 leaves all other slots in ids, but the loop below then
-            // throws on the first port.
+                portsInUse.Add(playerOneController.PlayerIndex);
+            // A player value outside 1 to 4 leaves all other slots in portsInUse, but the loop below
+            // then throws on the first port.
             if (playerTwoController != null && player != 2)
-                ids.Add(playerTwoController.PlayerIndex);
+                portsInUse.Add(playerTwoController.PlayerIndex);
             if (playerThreeController != null && player != 3)
-                ids.Add(playerThreeController.PlayerIndex);
+                portsInUse.Add(playerThreeController.PlayerIndex);
             if (playerFourController != null && player != 4)
-                ids.Add(playerFourController.PlayerIndex);
+                portsInUse.Add(playerFourController.PlayerIndex);
 
             // For the chosen slot, a port is taken only if it is not used by another slot, A or
             // Start is down, and the profile there is signed in. Each check of a port without a
@@ -150,9 +150,9 @@ namespace InputManagement
                     // filled it before.
                     if (playerOneController != null)
                     {
-                        // ids holds the other slots' ports, so one pad cannot end up in two slots.
-                        // The slot's own current port stays selectable.
-                        if (!ids.Contains(playerIndex))
+                        // portsInUse holds the other slots' ports, so one pad cannot end up in two
+                        // slots. The slot's own current port stays selectable.
+                        if (!portsInUse.Contains(playerIndex))
                         {
                             // Check to see if controller return the following
                             if ((gamePadState.Buttons.A == ButtonState.Pressed) ||
@@ -169,7 +169,7 @@ namespace InputManagement
                 {
                     if (playerTwoController != null)
                     {
-                        if (!ids.Contains(playerIndex))
+                        if (!portsInUse.Contains(playerIndex))
                         {
                             // Check to see if controller return the following
                             if (gamePadState.Buttons.A == ButtonState.Pressed ||
@@ -186,7 +186,7 @@ namespace InputManagement
                 {
                     if (playerThreeController != null)
                     {
-                        if (!ids.Contains(playerIndex))
+                        if (!portsInUse.Contains(playerIndex))
                         {
                             // Check to see if controller return the following
                             if (gamePadState.Buttons.A == ButtonState.Pressed ||
@@ -203,7 +203,7 @@ namespace InputManagement
                 {
                     if (playerFourController != null)
                     {
-                        if (!ids.Contains(playerIndex))
+                        if (!portsInUse.Contains(playerIndex))
                         {
                             // Check to see if controller return the following
                             if (gamePadState.Buttons.A == ButtonState.Pressed ||

@@ -292,15 +292,15 @@ namespace MenuManagement {
         private int FindMaxWidth(int roundToNearest) {
             // Returns the widest entry across all pages, so the panel width does not change when
             // the page changes.
-            int given = 0;
+            int maxWidth = 0;
             for (int i = 0; i < totalPages; i++) {
                 for (int j = 0; j < MenuItems[i].Length; j++) {
-                    int found = (int)MenuItems[i][j].Text.Measure(roundToNearest).X;
-                    if (found > given)
-                        given = found;
+                    int width = (int)MenuItems[i][j].Text.Measure(roundToNearest).X;
+                    if (width > maxWidth)
+                        maxWidth = width;
                 }
             }
-            return given;
+            return maxWidth;
         }
 
         /// <summary>
@@ -348,11 +348,11 @@ namespace MenuManagement {
                 // pages in between show the up-and-down hint. All sit 60 pixels left of the panel.
                 if(pageNumber > 0) {
                     if (pageNumber < totalPages - 1)
-                        spriteBatch.Draw(ControllerTexturePack.ButtonLeftThumbstickWithY, new Rectangle((int)1280 / 2 - menuWidth / 2 - 60, 345, 60, 60), Color.White);
+                        spriteBatch.Draw(ControllerTexturePack.ButtonLeftThumbstickWithY, new Rectangle(1280 / 2 - menuWidth / 2 - 60, 345, 60, 60), Color.White);
                     else
-                        spriteBatch.Draw(ControllerTexturePack.ButtonLeftThumbstickWithUp, new Rectangle((int)1280 / 2 - menuWidth / 2 - 60, 345, 60, 60), Color.White);
+                        spriteBatch.Draw(ControllerTexturePack.ButtonLeftThumbstickWithUp, new Rectangle(1280 / 2 - menuWidth / 2 - 60, 345, 60, 60), Color.White);
                 } else
-                    spriteBatch.Draw(ControllerTexturePack.ButtonLeftThumbstickWithDown, new Rectangle((int)1280 / 2 - menuWidth / 2 - 60, 345, 60, 60), Color.White);
+                    spriteBatch.Draw(ControllerTexturePack.ButtonLeftThumbstickWithDown, new Rectangle(1280 / 2 - menuWidth / 2 - 60, 345, 60, 60), Color.White);
             }
         }
 

@@ -14,7 +14,7 @@ namespace StorageManagement
         public string GamerTag;
         public Awardment[] Awardments;
 
-        private StorageManager parentStrorageManager;
+        private StorageManager parentStorageManager;
         private StorageContainer container;
 
         public bool IsLoaded = false;
@@ -28,7 +28,7 @@ namespace StorageManagement
             // Awardments[n], so reordering or inserting entries shifts every saved flag onto a
             // different achievement.
             Awardments = new Awardment[16];
-            parentStrorageManager = parent;
+            parentStorageManager = parent;
             GamerTag = gamerTag;
             Awardments[0] = new Awardment("Demon Prince", "   - Win a game of Demon", 20, false, spriteFont);
             Awardments[1] = new Awardment("Demon King", "   - Win a game of Super Demon", 20, false, spriteFont);
@@ -58,13 +58,13 @@ namespace StorageManagement
                 if (!isLoading)
                 {
                     isLoading = true;
-                    parentStrorageManager.StorageDevice.BeginOpenContainer(
+                    parentStorageManager.StorageDevice.BeginOpenContainer(
                         "4in1CardGameCollection",
-                        new AsyncCallback(cAsyncResult =>
+                        new AsyncCallback(asyncResult =>
                         {
                             try
                             {
-                                container = parentStrorageManager.StorageDevice.EndOpenContainer(cAsyncResult);
+                                container = parentStorageManager.StorageDevice.EndOpenContainer(asyncResult);
                                 // A missing file still counts as loaded, and every achievement
                                 // keeps the false it was built with.
                                 if (container.FileExists(GamerTag))
@@ -111,13 +111,13 @@ namespace StorageManagement
                 if (!isSaving)
                 {
                     isSaving = true;
-                    parentStrorageManager.StorageDevice.BeginOpenContainer(
+                    parentStorageManager.StorageDevice.BeginOpenContainer(
                         "4in1CardGameCollection",
-                        new AsyncCallback(cAsyncResult =>
+                        new AsyncCallback(asyncResult =>
                         {
                             try
                             {
-                                container = parentStrorageManager.StorageDevice.EndOpenContainer(cAsyncResult);
+                                container = parentStorageManager.StorageDevice.EndOpenContainer(asyncResult);
 
                                 // Open the file, creating it if necessary
                                 Stream stream = container.OpenFile(GamerTag, FileMode.Create, FileAccess.Write);

@@ -73,11 +73,11 @@ namespace StorageManagement
 
                     StorageDevice.BeginOpenContainer(
                         gameTitle,
-                        new AsyncCallback(cAsyncResult =>
+                        new AsyncCallback(asyncResult =>
                         {
                             try
                             {
-                                container = StorageDevice.EndOpenContainer(cAsyncResult);
+                                container = StorageDevice.EndOpenContainer(asyncResult);
                                 // A missing file still ends loading with empty tables and turns
                                 // networking acceptance on.
                                 if (container.FileExists("ScoreBoard"))
@@ -143,11 +143,11 @@ namespace StorageManagement
                     isSaving = true;
                     StorageDevice.BeginOpenContainer(
                         gameTitle,
-                        new AsyncCallback(cAsyncResult =>
+                        new AsyncCallback(asyncResult =>
                         {
                             try
                             {
-                                container = StorageDevice.EndOpenContainer(cAsyncResult);
+                                container = StorageDevice.EndOpenContainer(asyncResult);
 
                                 // Open the file, creating it if necessary
                                 Stream stream = container.OpenFile("ScoreBoard", FileMode.Create, FileAccess.Write);
@@ -158,7 +158,7 @@ namespace StorageManagement
                                     {
                                         for (int j = 0; j < scoreboards[i].Count; j++)
                                         {
-                                            write.Write((i.ToString() + ","));
+                                            write.Write(i.ToString() + ",");
                                             write.Write(scoreboards[i][j].GamerTag+",");
                                             // The invariant culture keeps the digits readable by
                                             // the invariant parse on load.
@@ -208,7 +208,7 @@ namespace StorageManagement
                               OK,
                               0,
                               MessageBoxIcon.Error,
-                              new AsyncCallback(cAsyncCallBack =>
+                              new AsyncCallback(asyncResult =>
                               {
                                   // Runs when the player presses OK; it asks for the device again
                                   // right away instead of waiting for the next Update.

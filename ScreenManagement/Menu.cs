@@ -70,16 +70,16 @@ namespace ScreenManagement
             }
             else if (!storageManager.IsLoaded)
             {
-                storageManager.LoadScoreBoardFile(0x4, "4in1CardGameCollection");
+                storageManager.LoadScoreBoardFile(4, "4in1CardGameCollection");
             }
             else if(scoreBoardLoading)
             {
                 // Four lists, one per scoreboard. If scoreBoardFile holds more than four lists,
                 // the copy would index past this array.
                 List<ScoreBoardEntry>[] lists = new List<ScoreBoardEntry>[4];
-                for(int certain = 0; certain < lists.Length; certain++)
+                for(int i = 0; i < lists.Length; i++)
                 {
-                    lists[certain] = new List<ScoreBoardEntry>();
+                    lists[i] = new List<ScoreBoardEntry>();
                 }
 
                 for (int eachList = 0; eachList < storageManager.scoreBoardFile.Length; eachList++)

@@ -36,16 +36,16 @@ namespace ScreenManagement
             awardments = new PlainTextMenu(stringPositions, Color.Tomato, device);
 
             //Set accomplished strings to lawn green
-            int pages, items;
+            int page, slot;
             for(int i = 0; i < stringPositions.Length; i ++)
             {
                 if (storage.playerOneAwardments.Awardments[i].IsAchieved)
                 {
                     // Flat index to page and slot. For example, with 8 items per page, i=10 is
                     // page 1, slot 2.
-                    pages = (i / awardments.ItemsPerPage);
-                    items = (i % awardments.ItemsPerPage);
-                    awardments.MenuItems[pages][items].Text.Color = Color.LawnGreen;
+                    page = i / awardments.ItemsPerPage;
+                    slot = i % awardments.ItemsPerPage;
+                    awardments.MenuItems[page][slot].Text.Color = Color.LawnGreen;
                 }
             }
 

@@ -170,7 +170,7 @@ namespace ScreenManagement
             dealtPile = new List<Card>();
 
             list0Selected = false;
-            list0Selected = false;
+            list1Selected = false;
             list2Selected = false;
             list3Selected = false;
 

@@ -64,7 +64,7 @@ namespace ScreenManagement
             // Room for five pages. A sixth "//" marker would write past the end of the array, and
             // that exception is swallowed by the catch below.
             helpStrings = new TextureEmbeddedString[5];
-            string tempFile = "";
+            string pageText = "";
             try
             {
                 Stream helpFile = TitleContainer.OpenStream("HelpText.hlp");
@@ -73,7 +73,7 @@ namespace ScreenManagement
                 {
                     // Starts at -1 so that text before the first "//" line is gathered but thrown
                     // away when that line is reached.
-                    int index = -1; ;
+                    int index = -1;
                     while((line = file.ReadLine()) != null)
                     {
                         if(line.Length >= 2)
@@ -85,25 +85,25 @@ namespace ScreenManagement
                             {
                                 if (index >= 0)
                                 {
-                                    helpStrings[index] = new TextureEmbeddedString(tempFile, helpFont, new Vector2(320, 180), 640, Color.Tomato);
+                                    helpStrings[index] = new TextureEmbeddedString(pageText, helpFont, new Vector2(320, 180), 640, Color.Tomato);
                                     if(index == 0)
                                         helpStrings[index].CenterH(640, helpFileLinesToCenter);
                                     else
                                         helpStrings[index].CenterH(640, true);
                                 }
-                                tempFile = "";
+                                pageText = "";
                                 index++;
                             }
                             else
                             {
-                                tempFile = tempFile + line + "\n";
+                                pageText = pageText + line + "\n";
                             }
                         }
                         else
                         {
                             // Lines shorter than two characters, including blank lines, can never
                             // be markers and are kept as page text.
-                            tempFile = tempFile + line + "\n";
+                            pageText = pageText + line + "\n";
                         }
                     }
 

@@ -15,7 +15,7 @@ namespace ScoreBoardManagement
         #endregion
 
         #region Constructors
-        public ScoreBoardEntry(PlayerIndex playerIndex, int Score)
+        public ScoreBoardEntry(PlayerIndex playerIndex, int score)
         {
             // PlayerIndex must refer to a signed-in gamer, because every field is read from
             // Gamer.SignedInGamers.
@@ -34,7 +34,7 @@ namespace ScoreBoardManagement
             else
                 SharingEnabled = false;
 
-            this.Score = Score;
+            this.Score = score;
         }
         public ScoreBoardEntry(string gamerTag, int score, bool localProfile, bool sharingEnabled, bool displayInLocal)
         {

@@ -206,7 +206,7 @@ namespace ScoreBoardManagement
                     //receiving data
                     int scoreBoardIndex = packetReader.ReadInt32();
                     string gamerTag = packetReader.ReadString();
-                    int gotScore = packetReader.ReadInt32();
+                    int receivedScore = packetReader.ReadInt32();
 
                     // A board index outside the array, or a slot with no list, is dropped instead
                     // of throwing.
@@ -215,7 +215,7 @@ namespace ScoreBoardManagement
 
                     // Remote scores are marked non-local, sharing-enabled and not displayed
                     // locally.
-                    AddScore(scoreBoardIndex, gamerTag, gotScore, false, true, false);
+                    AddScore(scoreBoardIndex, gamerTag, receivedScore, false, true, false);
                 }
             }
             // Every frame sends every shared entry again, and received entries are sent on, so

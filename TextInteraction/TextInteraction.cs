@@ -12,20 +12,20 @@ namespace TextInteraction
     public Color Color;
     public SpriteFont SpriteFont;
     public Vector2 BasePosition;
-    bool ColorUp;
+    bool colorUp;
 
     /// <summary>
     /// Wraps the text at construction; the other constructors leave it unwrapped.
     /// </summary>
-    public StringPositionColor(string text, Vector2 baseTextPosition, Color color, SpriteFont spriteFont, float MaxLineWidth)
+    public StringPositionColor(string text, Vector2 baseTextPosition, Color color, SpriteFont spriteFont, float maxLineWidth)
     {
       Text = text;
       Position = baseTextPosition;
       Color = color;
       SpriteFont = spriteFont;
       BasePosition = baseTextPosition;
-      ColorUp = true;
-      Wrap(MaxLineWidth);
+      colorUp = true;
+      Wrap(maxLineWidth);
     }
 
     public StringPositionColor(string text, Vector2 baseTextPosition, Color color, SpriteFont spriteFont)
@@ -35,7 +35,7 @@ namespace TextInteraction
       Color = color;
       SpriteFont = spriteFont;
       BasePosition = baseTextPosition;
-      ColorUp = true;
+      colorUp = true;
     }
 
     /// <summary>
@@ -48,7 +48,7 @@ namespace TextInteraction
       Color = stringPositionColor.Color;
       SpriteFont = stringPositionColor.SpriteFont;
       BasePosition = stringPositionColor.BasePosition;
-      ColorUp = stringPositionColor.ColorUp;
+      colorUp = stringPositionColor.colorUp;
     }
 
     public void CenterH(float textBoxWidth)
@@ -114,7 +114,7 @@ namespace TextInteraction
       Position = BasePosition;
       Vector2 vect = SpriteFont.MeasureString(Text);
       float spacer = (textBoxHeight / 2) - (vect.Y / 2);
-      Position.Y += (int)(spacer);
+      Position.Y += (int)spacer;
       if (moveBasePosition)
         BasePosition.Y += (int)spacer;
     }
@@ -185,13 +185,13 @@ namespace TextInteraction
     /// </summary>
     public void Flicker(SpriteBatch spriteBatch)
     {
-      if (ColorUp)
+      if (colorUp)
       {
         if (Color.A < 200)
           Color.A += 5;
         else
         {
-          ColorUp = false;
+          colorUp = false;
           Color.A = 200;
         }
       }
@@ -202,7 +202,7 @@ namespace TextInteraction
         else
         {
           // Alpha is left as is on the turn, so the low end holds for one extra frame.
-          ColorUp = true;
+          colorUp = true;
         }
       }
       Draw(spriteBatch);
@@ -257,22 +257,21 @@ namespace TextInteraction
     /// </summary>
     void Wrap(float maxLineWidth)
     {
-      string[] lines = Text.Split(new char[] { ' ', '\r' });
+      string[] words = Text.Split(new char[] { ' ', '\r' });
 
       StringBuilder sb = new StringBuilder();
 
       float currentLineWidth = 0;
       float spaceWidth = SpriteFont.MeasureString(" ").X;
       float multiplier = 0;
-      for (int i = 0; i < lines.Length; ++i)
+      for (int i = 0; i < words.Length; ++i)
       {
-        Vector2 vect = SpriteFont.MeasureString(sb.ToString());
-        vect = SpriteFont.MeasureString(lines[i]);
+        Vector2 vect = SpriteFont.MeasureString(words[i]);
 
         // Double spaces produce empty words, which add only a space.
-        if (lines[i].Contains("\n")) // This has a line redirect
+        if (words[i].Contains("\n")) // This has a line redirect
         {
-          if (lines[i] == "\n") // Separate \n basically
+          if (words[i] == "\n") // Separate \n basically
           {
             sb.Append("\n");
             ++multiplier;
@@ -280,7 +279,7 @@ namespace TextInteraction
           }
           else // \nString, means at least 1 \n and a string both
           {
-            string[] subWords = lines[i].Split('\n');
+            string[] subWords = words[i].Split('\n');
             for (int j = 0; j < subWords.Length; ++j)
             {
               // Every line break in the word starts a new line, so an empty part between two of
@@ -313,12 +312,12 @@ namespace TextInteraction
         }
         else if (currentLineWidth + vect.X < maxLineWidth)
         {
-          sb.Append(lines[i] + " ");
+          sb.Append(words[i] + " ");
           currentLineWidth += vect.X + spaceWidth;
         }
         else
         {
-          sb.Append("\n" + lines[i] + " ");
+          sb.Append("\n" + words[i] + " ");
           currentLineWidth = vect.X + spaceWidth;
           ++multiplier;
         }

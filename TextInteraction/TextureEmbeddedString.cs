@@ -121,43 +121,43 @@ namespace TextInteraction
             int textureCounter = 0;
             int counter = 0;
             string[] lines = Text.Split('\n');
-            // num is the left margin that would centre one line. smallest is the margin of the
-            // widest line, and it becomes the X offset of the whole block. The start value of
+            // margin is the left margin that would centre one line. smallestMargin is the margin of
+            // the widest line, and it becomes the X offset of the whole block. The start value of
             // 10000 assumes margins below that.
-            float num = 0;
-            float smallest = 10000;
+            float margin = 0;
+            float smallestMargin = 10000;
             for (int x = 0; x < lines.Length; x++)
             {
                 Vector2 size = SpriteFont.MeasureString(lines[x]);
-                num = (textBoxWidth - size.X) / 2;
-                if (num < smallest) smallest = num;
+                margin = (textBoxWidth - size.X) / 2;
+                if (margin < smallestMargin) smallestMargin = margin;
             }
             for (int x = 0; x < lines.Length; x++)
             {
                 Vector2 size = SpriteFont.MeasureString(lines[x]);
-                num = (textBoxWidth - size.X) / 2;
+                margin = (textBoxWidth - size.X) / 2;
                 if (lines[x].Contains(fiveNonBreakSpace))
                 {
                     counter = 0;
                     counter = lines[x].IndexOf(fiveNonBreakSpace, counter);
                     while (counter <= lines[x].LastIndexOf(fiveNonBreakSpace) && counter != -1)
                     {
-                        // Puts the icon at its base X plus smallest plus the line's extra margin
-                        // over smallest, as the padding added to the line moves its text right by
-                        // that amount.
-                        Textures[textureCounter].Position.X = Textures[textureCounter].BasePosition.X + (int)smallest + ((int)num - (int)smallest);
+                        // Puts the icon at its base X plus smallestMargin plus the line's extra
+                        // margin over smallestMargin, as the padding added to the line moves its
+                        // text right by that amount.
+                        Textures[textureCounter].Position.X = Textures[textureCounter].BasePosition.X + (int)smallestMargin + ((int)margin - (int)smallestMargin);
                         textureCounter++;
                         counter += 1;
                         counter = lines[x].IndexOf(fiveNonBreakSpace, counter);
                     }
                 }
-                if (num != smallest)
+                if (margin != smallestMargin)
                 {
-                    float spacelength = SpriteFont.MeasureString(" ").X;
+                    float spaceLength = SpriteFont.MeasureString(" ").X;
                     // Centres narrower lines by padding them with whole spaces, so the result is
                     // rounded down to a space width. For example, an extra margin of 37 with an
                     // 8-wide space gives 4 spaces, or 32 units.
-                    int numSpaces = (int)Math.Abs((num - smallest) / spacelength);
+                    int numSpaces = (int)Math.Abs((margin - smallestMargin) / spaceLength);
                     string spaces = new string(' ', numSpaces);
                     textBuilder.Append(spaces);
                 }
@@ -165,7 +165,7 @@ namespace TextInteraction
                 if (x != lines.Length - 1) textBuilder.Append("\n");
             }
             // The offset is taken from BaseTextPosition, so repeated calls do not pile up.
-            Position.X = BaseTextPosition.X + smallest;
+            Position.X = BaseTextPosition.X + smallestMargin;
             Text = textBuilder.ToString();
         }
 
@@ -178,8 +178,8 @@ namespace TextInteraction
             // The block of lines is moved once, from its current value, so calling this again
             // moves the text further.
             Vector2 size = SpriteFont.MeasureString(Text);
-            float num = (textBoxHeight - size.Y) / 2;
-            Position.Y += (int)num;
+            float offset = (textBoxHeight - size.Y) / 2;
+            Position.Y += (int)offset;
             for (int x = 0; x < lines.Length; x++)
             {
                 if (lines[x].Contains(fiveNonBreakSpace))
@@ -189,7 +189,7 @@ namespace TextInteraction
                     counter = lines[x].IndexOf(fiveNonBreakSpace, counter);
                     while (counter <= lines[x].LastIndexOf(fiveNonBreakSpace) && counter != -1)
                     {
-                        Textures[textureCounter].Position.Y += (int)num;
+                        Textures[textureCounter].Position.Y += (int)offset;
                         textureCounter++;
                         counter += 1;
                         counter = lines[x].IndexOf(fiveNonBreakSpace, counter);
@@ -210,19 +210,19 @@ namespace TextInteraction
             string[] lines = Text.Split('\n');
             // Vertical offset for the whole block, from the TextHeight measured at construction.
             // It is wrong if Text has since gained lines.
-            float num = (textBoxHeight - TextHeight) / 2;
-            float num2 = 0;
-            float smallest = 10000;
+            float verticalOffset = (textBoxHeight - TextHeight) / 2;
+            float margin = 0;
+            float smallestMargin = 10000;
             for (int x = 0; x < lines.Length; x++)
             {
                 Vector2 size = SpriteFont.MeasureString(lines[x]);
-                num2 = (textBoxWidth - size.X) / 2;
-                if (num2 < smallest) smallest = num2;
+                margin = (textBoxWidth - size.X) / 2;
+                if (margin < smallestMargin) smallestMargin = margin;
             }
             for (int x = 0; x < lines.Length; x++)
             {
                 Vector2 size = SpriteFont.MeasureString(lines[x]);
-                num2 = (textBoxWidth - size.X) / 2;
+                margin = (textBoxWidth - size.X) / 2;
                 if (lines[x].Contains(fiveNonBreakSpace))
                 {
                     counter = 0;
@@ -231,16 +231,16 @@ namespace TextInteraction
                     {
                         // In this version the icon X is the base plus this line's own margin,
                         // unlike in CenterH.
-                        Textures[textureCounter].Position.X = Textures[textureCounter].BasePosition.X + (int)num2;
+                        Textures[textureCounter].Position.X = Textures[textureCounter].BasePosition.X + (int)margin;
                         textureCounter++;
                         counter += 1;
                         counter = lines[x].IndexOf(fiveNonBreakSpace, counter);
                     }
                 }
-                if (num2 != smallest)
+                if (margin != smallestMargin)
                 {
-                    float spacelength = SpriteFont.MeasureString(" ").X;
-                    int numSpaces = (int)Math.Abs((num2 - smallest) / spacelength);
+                    float spaceLength = SpriteFont.MeasureString(" ").X;
+                    int numSpaces = (int)Math.Abs((margin - smallestMargin) / spaceLength);
                     string spaces = new string(' ', numSpaces);
                     textBuilder.Append(spaces);
                 }
@@ -251,10 +251,10 @@ namespace TextInteraction
             {
                 // All icons move by the same vertical offset from their base Y, so calling this
                 // again gives the same result.
-                Textures[x].Position.Y = Textures[x].BasePosition.Y + (int)num;
+                Textures[x].Position.Y = Textures[x].BasePosition.Y + (int)verticalOffset;
             }
-            Position.X = BaseTextPosition.X + smallest;
-            Position.Y = BaseTextPosition.Y + num;
+            Position.X = BaseTextPosition.X + smallestMargin;
+            Position.Y = BaseTextPosition.Y + verticalOffset;
             Text = textBuilder.ToString();
         }
 
@@ -324,7 +324,7 @@ namespace TextInteraction
             StringBuilder line = new StringBuilder();
             float lineWidth = 0f;
             float spaceWidth = SpriteFont.MeasureString(" ").X;
-            float y = SpriteFont.MeasureString(" ").Y;
+            float lineHeight = SpriteFont.MeasureString(" ").Y;
             float currentLine = 0;
             //Error handling
             if (!SpriteFont.Characters.Contains('\u00A0')) //if the characters being used don't contain the non-breaking space throw exception
@@ -334,127 +334,126 @@ namespace TextInteraction
 
             for (int i = 0; i < words.Length; i++)
             {
-                Vector2 stringSize = new Vector2();
-                stringSize = SpriteFont.MeasureString(line.ToString());
+                Vector2 stringSize = SpriteFont.MeasureString(line.ToString());
                 // For a tag at the very start, the builder is still empty, so the measured height
-                // is zero. Adding one line height keeps the icon's Y below (stringSize.Y - y) from
-                // going above the text.
+                // is zero. Adding one line height keeps the icon's Y below
+                // (stringSize.Y - lineHeight) from going above the text.
                 if (i == 0 && words[i].StartsWith("["))
                 {
-                    stringSize.Y += y;
+                    stringSize.Y += lineHeight;
                 }
                 if (words[i] == "[Y]")
                 {
                     // The icon rectangle is five space widths wide and one line high, the same
                     // size as the placeholder it stands over. X is the running line width, and Y
-                    // is the top of the line being built. With spaceWidth 8 and y 20, the icon is
-                    // 40x20.
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    // is the top of the line being built. With spaceWidth 8 and lineHeight 20, the
+                    // icon is 40x20.
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonY, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[X]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonX, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[A]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonA, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[B]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonB, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[BACK]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonBack, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[START]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonStart, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[LSHOULDER]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonLeftShoulder, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[RSHOULDER]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonRightShoulder, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[LT]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonLeftTrigger, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[RT]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonRightTrigger, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[LSTICK]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonLeftThumbstick, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[LSTICKY]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonLeftThumbstickWithY, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[LSTICKUP]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonLeftThumbstickWithUp, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[LSTICKDOWN]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonLeftThumbstickWithDown, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[RSTICK]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonRightThumbstick, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
                 }
                 if (words[i] == "[DPAD]")
                 {
-                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - y + BaseTextPosition.Y), (int)spaceWidth * 5, (int)y);
+                    buttonPosition = new Rectangle((int)(lineWidth + BaseTextPosition.X), (int)(stringSize.Y - lineHeight + BaseTextPosition.Y), (int)spaceWidth * 5, (int)lineHeight);
                     textureList.Add(new Texture2DWithPosition(ControllerTexturePack.ButtonDPad, buttonPosition));
                     words[i] = fiveNonBreakSpace;
                     textureWordIndices.Add(i);
@@ -506,8 +505,8 @@ namespace TextInteraction
                                     // goes back to the left edge of the box. Texture2DWithPosition
                                     // is copied out, changed and put back in its slot, so that the
                                     // list keeps its order.
-                                    texture.BasePosition.Y += (int)y;
-                                    texture.Position.Y += (int)y;
+                                    texture.BasePosition.Y += (int)lineHeight;
+                                    texture.Position.Y += (int)lineHeight;
                                     texture.BasePosition.X = (int)BaseTextPosition.X;
                                     texture.Position.X = (int)Position.X;
                                     textureList.RemoveAt(index);
@@ -538,8 +537,8 @@ namespace TextInteraction
                         {
                             int index = textureWordIndices.IndexOf(i);
                             Texture2DWithPosition texture = textureList[index];
-                            texture.BasePosition.Y += (int)y;
-                            texture.Position.Y += (int)y;
+                            texture.BasePosition.Y += (int)lineHeight;
+                            texture.Position.Y += (int)lineHeight;
                             texture.BasePosition.X = (int)BaseTextPosition.X;
                             texture.Position.X = (int)Position.X;
                             textureList.RemoveAt(index);
@@ -599,9 +598,9 @@ namespace TextInteraction
                 Vector2 size = SpriteFont.MeasureString(lines[0]);
                 // The margin is cast to int before it is halved, and Math.Abs turns a line wider
                 // than the box into padding too.
-                int num = (int)(textBoxWidth - size.X) / 2;
+                int margin = (int)(textBoxWidth - size.X) / 2;
                 float spaceLength = SpriteFont.MeasureString(" ").X;
-                int numOfSpaces = (int)Math.Abs((int)num / spaceLength);
+                int numOfSpaces = (int)Math.Abs(margin / spaceLength);
                 string spaces = new string(' ', numOfSpaces);
                 textBuilder.Append(spaces);
                 // The icons on the first line move right with its padding.
@@ -634,9 +633,9 @@ namespace TextInteraction
                 if (linesToCenter.Contains(i))
                 {
                     Vector2 size = SpriteFont.MeasureString(lines[i]);
-                    int num = (int)(textBoxWidth - size.X) / 2;
+                    int margin = (int)(textBoxWidth - size.X) / 2;
                     float spaceLength = SpriteFont.MeasureString(" ").X;
-                    int numOfSpaces = (int)Math.Abs((int)num / spaceLength);
+                    int numOfSpaces = (int)Math.Abs(margin / spaceLength);
                     string spaces = new string(' ', numOfSpaces);
                     textBuilder.Append(spaces);
                 }
